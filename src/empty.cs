@@ -1,0 +1,9 @@
+namespace Hydro.MapUI
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class empty { 
+    
+    }
+}
