@@ -181,7 +181,7 @@ namespace Hydro.MapUI
             get { return __needpaintall; }
             set { __needpaintall = value; }
         }
-        PointF[] getCurclePoints(int num)
+        PointF[] getCurclePoints(int num = 36)
         {
             // Holds num + 1 points so the last one repeats the first and the outline closes. For
             // num = 4 this gives the unit points at 0°, 90°, 180° and 270°, then the 0° point

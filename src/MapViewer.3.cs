@@ -60,10 +60,10 @@ namespace Hydro.MapUI
                 // new map centre.
                 PointF center = MapPointToWorldPoint(new PointF(location.X + (int)(size1.Width / 2), location.Y + (int)(size1.Height / 2)), 0);
                 MapCenter = center;
-                // The larger ratio is used so the whole box fits. For example, with an 800x600 map
-                // and a 200x100 box, the ratios are 4 and 6, so zoom becomes 6. A zero-width or
+                // The smaller ratio is used so the whole box fits. For example, with an 800x600 map
+                // and a 200x100 box, the ratios are 4 and 6, so zoom becomes 4. A zero-width or
                 // zero-height box gives an infinite ratio through float division.
-                zoom = Math.Max(1.0f * map.Width / size1.Width, 1.0f * map.Height / size1.Height);
+                zoom = Math.Min(1.0f * map.Width / size1.Width, 1.0f * map.Height / size1.Height);
 
                 //**添加命令
                 if (recordView) mapOption.AddCommand("Map", mapOption0, mapOption);

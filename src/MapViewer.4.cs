@@ -1,14 +1,7 @@
-using DevExpress.XtraVerticalGrid.Rows;
 using Hydro.CommonBase;
-using Hydro.Core.Helper;
 using Hydro.Core.Model;
-using Hydro.Core.Model.DN65Edit.Enum;
 using Hydro.MapView;
 using Hydro.MapView.Common;
-using Hydro.HY;
-using Hydro.MapView.MapUITools;
-using Hydro.MapView.MapViewHelper;
-using MatrixMath;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,13 +1,6 @@
-using DevExpress.Utils.Filtering.Internal;
-using DevExpress.Utils.Html.Internal;
 using DevExpress.XtraEditors;
 using DevExpress.XtraVerticalGrid;
-using DevExpress.XtraVerticalGrid.Rows;
-using DevExpress.XtraVerticalGrid.Tab;
-using DevExpress.XtraVerticalGrid.Views;
 using Hydro.CommonBase;
-using Hydro.Core.SymbolForm;
-using Hydro.MapView.DataOperation;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,12 +14,8 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using Hydro.MapView.Common;
 using Hydro.MapView;
-using Hydro.MapView.SqliteDapperData;
 using Hydro.Core;
 using Hydro.Core.Model;
-using Hydro.Core.ReportControl;
-using DevExpress.XtraEditors.CodedUISupport;
-using static Hydro.MapView.FrmUserDefined;
 namespace Hydro.MapUI
 
 {
@@ -479,7 +468,7 @@ END
             DialogResult result = openFileDialog.ShowDialog();
             if (result == DialogResult.OK)
             {
-                _Template = new Template(new Guid().ToString(), "新建", "复制", MapViewEnum.TemplateType.总图);
+                _Template = new Template(Guid.NewGuid().ToString(), "新建", "复制", MapViewEnum.TemplateType.总图);
                 string jsonContent = File.ReadAllText(openFileDialog.FileName);
                 _Template.network = JsonConvert.DeserializeObject<MapViewNetWork>(jsonContent);
                 // Links and nodes are related again after deserialising, before the template is

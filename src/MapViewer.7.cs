@@ -9,18 +9,11 @@ using Hydro.MapView;
 using Hydro.MapView.Common;
 using Hydro.CommonBase;
 using Hydro.Core;
-using Hydro.MapView.Tools;
-using Hydro.MapView.DataMeta;
 using DevExpress.XtraEditors;
 using Hydro.Core.Model;
-using Hydro.MapView.Model;
 using System.Diagnostics;
 using System.IO.IsolatedStorage;
-using DevExpress.XtraEditors.Popup;
 using System.Windows.Forms.VisualStyles;
-using Hydro.MapView.Calculation;
-using DevExpress.XtraEditors.Calendar;
-using Hydro.MapView.ColorConfig;
 
 namespace Hydro.MapUI
 {
@@ -142,6 +135,7 @@ namespace Hydro.MapUI
         }
         private void 保存楼层视角ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            _Template.view = mapOption.Copy();
         }
         #region 右键菜单
 
@@ -441,15 +435,16 @@ namespace Hydro.MapUI
             _Network.Links.ForEach(l =>
             {
                 // A negative flow means the water runs against the drawn direction. Swapping the
-                // end nodes makes the direction follow the flow, but the sign of EN_FLOW is not
-                // changed here, and the map is not redrawn.
+                // end nodes makes the direction follow the flow, so the flow turns positive.
                 if (l.EN_FLOW < 0)
                 {
                     var n = l.StartNode;
                     l.StartNode = l.EndNode;
                     l.EndNode = n;
+                    l.EN_FLOW = -l.EN_FLOW;
                 }
             });
+            SetMapInvalidate();
         }
 
         private void 刷新楼层ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -532,7 +527,7 @@ namespace Hydro.MapUI
             if (_Template == null) return;
             // With nothing picked, pipes are coloured by flow. The range of the chosen result is
             // split into 5 classes running from gray to red.
-            ColourType type = cb_Link_Colour.SelectedItem == null ? ColourType.Flow : (ColourType)cb_Link_Colour.SelectedItem;
+            ColourType type = cb_Link_Colour.SelectedItem == null ? ColourType.flow : (ColourType)cb_Link_Colour.SelectedItem;
             double[] MinMax = _Template.network.getMinMax(type);
             Colour linkcolor = new Colour(type, null, type.ToString());
             var items = Colour.GetColourItems((float)MinMax[0], (float)MinMax[1], 5, Color.Gray, Color.Red);
@@ -546,7 +541,7 @@ namespace Hydro.MapUI
             if (_Template == null) return;
             // With nothing picked, nodes are coloured by pressure, using the same 5-class
             // gray-to-red scale.
-            ColourType type = cb_Node_Colour.SelectedItem == null ? ColourType.PRESSURE : (ColourType)cb_Node_Colour.SelectedItem;
+            ColourType type = cb_Node_Colour.SelectedItem == null ? ColourType.pressure : (ColourType)cb_Node_Colour.SelectedItem;
             double[] MinMax = _Template.network.getMinMax(type);
             Colour linkcolor = new Colour(type, null, type.ToString());
             var items = Colour.GetColourItems((float)MinMax[0], (float)MinMax[1], 5, Color.Gray, Color.Red);

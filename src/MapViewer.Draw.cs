@@ -493,6 +493,23 @@ namespace Hydro.MapUI
 
 
         /// <summary>
+        /// 底图：模板的底图文件拉伸在两个角点之间，位于底图标高上，仅在显示底图时绘制。
+        /// </summary>
+        private void DrawBackGroud(Graphics bufferG, Template template)
+        {
+            if (template == null || !mapOption.isShowPic || !System.IO.File.Exists(template.BackGroundImg_FullPath)) return;
+            PointF p1 = template.BackGroundPoint1, p2 = template.BackGroundPoint2;
+            float left = Math.Min(p1.X, p2.X), right = Math.Max(p1.X, p2.X), top = Math.Max(p1.Y, p2.Y), bottom = Math.Min(p1.Y, p2.Y);
+            var corners = new[] { new PointF(left, top), new PointF(right, top), new PointF(left, bottom) }
+                .Select(p => WorldPointToMapPoint(p, template.BackGroundElev)).ToArray();
+            using (var stream = System.IO.File.OpenRead(template.BackGroundImg_FullPath))
+            using (var image = Image.FromStream(stream))
+            {
+                bufferG.DrawImage(image, corners);
+            }
+        }
+
+        /// <summary>
         /// Editing overlays are drawn on top of the map. Each mode flag adds its own preview;
         /// several can be active at once.
         /// </summary>

@@ -887,5 +887,24 @@ namespace Hydro.MapUI
         bool __needpaintall = false;
         private System.ComponentModel.IContainer components = null;
         bool is45view = true;
+
+        const float MinZoom = 0.0001f;
+        const float MaxZoom = 10000f;
+        PointF PMin_Show;
+        PointF PMax_Show;
+        PointF _ClickStartPos;
+        PointF DragStartPos;
+        PointF mousePosition;
+        PointF MapCenter0;
+        PointF BackGroudPicLeftPos;
+        PointF RotaStartPos;
+        int _lastMouseX;
+        int _lastMouseY;
+        bool _isDragging;
+        bool _isPanning;
+        bool _isRotating;
+        bool _isPainting;
+        bool _isDrawingPolygon;
+        Cursor _lastCursor;
     }
 }
