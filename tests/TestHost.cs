@@ -1,0 +1,106 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Hydro.MapUI;
+using Hydro.MapView;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Hydro.MapUI.Tests
+{
+    /// <summary>
+    /// The example host's arrangement: a shown form with the MapViewer docked and the PropertyForm
+    /// docked right, registered in GlobalObject, and sample.inp loaded through SetData. Each test
+    /// gets a fresh copy of sample.inp in its own folder.
+    /// </summary>
+    public sealed class TestHost : IDisposable
+    {
+        public readonly Form Form = new Form { Width = 1000, Height = 600 };
+        public readonly MapViewer Map = new MapViewer(true) { Dock = DockStyle.Fill };
+        public readonly PropertyForm Property = new PropertyForm { Dock = DockStyle.Right, Width = 200 };
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "hydro-test-" + Guid.NewGuid().ToString("N"));
+        public readonly string InpPath;
+        public Template Template;
+
+        public TestHost(bool load = true)
+        {
+            Directory.CreateDirectory(Folder);
+            InpPath = Path.Combine(Folder, "sample.inp");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample.inp"), InpPath);
+            Form.Controls.Add(Map);
+            Form.Controls.Add(Property);
+            GlobalObject.map = Map;
+            GlobalObject.PropertyForm = Property;
+            GlobalObject.LockSelect = false;
+            Form.Show();
+            Application.DoEvents();
+            if (load)
+            {
+                Template = new Template { filePath = InpPath };
+                Map.SetData(Template);
+            }
+        }
+
+        public MapViewNetWork Net { get { return Map._Template.network; } }
+        public T Node<T>(string id) where T : class { return Net.Nodes.Find(n => n.ID == id) as T; }
+        public LinkViewModel Link(string id) { return Net.Links.Find(l => l.ID == id) as LinkViewModel; }
+
+        /// <summary>Calls a (private) member of the MapViewer by name, as its own handlers do.</summary>
+        public object Call(string name, params object[] args) { return Invoke(Map, name, args); }
+        public object Get(string name) { return Field(Map, name).GetValue(Map); }
+        public void Set(string name, object value) { Field(Map, name).SetValue(Map, value); }
+
+        public static object Invoke(object target, string name, params object[] args)
+        {
+            var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length);
+            try { return method.Invoke(target, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+        public static FieldInfo Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        }
+
+        /// <summary>Clicks a toolbar or menu item of the MapViewer by its field name.</summary>
+        public void Click(string itemField)
+        {
+            var item = (ToolStripItem)Get(itemField);
+            if (item is ToolStripSplitButton split) split.PerformButtonClick();
+            else item.PerformClick();
+        }
+
+        /// <summary>
+        /// Runs action while every modal dialog that opens is answered: answer(form) may fill it
+        /// and returns the DialogResult to close it with. Returns the titles of the dialogs seen.
+        /// </summary>
+        public static System.Collections.Generic.List<string> WithDialogs(Action action, Func<Form, DialogResult> answer = null)
+        {
+            var seen = new System.Collections.Generic.List<string>();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!f.Modal || !f.Visible) continue;
+                    seen.Add(f.Text);
+                    f.DialogResult = answer == null ? DialogResult.OK : answer(f);
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return seen;
+        }
+
+        public void Dispose()
+        {
+            Form.Close();
+            Form.Dispose();
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+    }
+}
