@@ -206,18 +206,26 @@ namespace Hydro.MapUI
 
         private void RefreshListBox()
         {
+            selectionSet.filterType = comboBox_type.SelectedItem == null ? MapViewEnum.MapObjectType.NONE : (MapViewEnum.MapObjectType)comboBox_type.SelectedItem;
+            selectionSet.FilterString = textBox_search.Text;
+            selectionSet.OnlyViewSelected = checkBox_OnlyShowSelected.Checked;
+            listBox1.Items.Clear();
+            listBox1.Items.AddRange(selectionSet.View.ToArray());
         }
 
 
 
         private void listBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
-
+            if (listBox1.SelectedIndex < 0) return;
+            SetObj(selectionSet.CurrentSelectedObjects[listBox1.SelectedIndex]);
         }
 
         private void listBox1_DoubleClick(object sender, EventArgs e)
         {
-
+            if (listBox1.SelectedIndex < 0) return;
+            GlobalObject.map.setCenter(selectionSet.CurrentSelectedObjects[listBox1.SelectedIndex]);
+            GlobalObject.map.SetMapInvalidate();
         }
 
         /// <summary>
@@ -272,7 +280,7 @@ namespace Hydro.MapUI
 
         private void checkBox_OnlyShowSelected_CheckedChanged(object sender, EventArgs e)
         {
-
+            RefreshListBox();
         }
 
         private void label_lock_Click(object sender, EventArgs e)
@@ -338,7 +346,12 @@ namespace Hydro.MapUI
 
         private void 全选ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-
+            var map = GlobalObject.map;
+            map.selectedObjs.ForEach(o => o.Selected = false);
+            map.selectedObjs.Clear();
+            selectionSet.CurrentSelectedObjects.ForEach(o => { o.Selected = true; map.selectedObjs.Add(o); });
+            ShowProperties(map.selectedObjs);
+            map.SetMapInvalidate();
         }
 
         private void listBox1_MouseDown(object sender, MouseEventArgs e)
