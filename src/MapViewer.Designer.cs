@@ -31,6 +31,7 @@ namespace Hydro.MapUI
             打开文件位置ToolStripMenuItem = new ToolStripMenuItem();
             ePA中打开ToolStripMenuItem = new ToolStripMenuItem();
             旧版打开ToolStripMenuItem = new ToolStripMenuItem();
+            导入jsonToolStripMenuItem = new ToolStripMenuItem();
             toolStripButton_save = new ToolStripSplitButton();
             另存为ToolStripMenuItem = new ToolStripMenuItem();
             以当前视角另存ToolStripMenuItem = new ToolStripMenuItem();
@@ -271,7 +272,7 @@ namespace Hydro.MapUI
             // 
             // toolStripSplitButton2
             // 
-            toolStripSplitButton2.DropDownItems.AddRange(new ToolStripItem[] { 新建ToolStripMenuItem, toolStripSeparator1, 打开文件位置ToolStripMenuItem, ePA中打开ToolStripMenuItem, 旧版打开ToolStripMenuItem });
+            toolStripSplitButton2.DropDownItems.AddRange(new ToolStripItem[] { 新建ToolStripMenuItem, toolStripSeparator1, 打开文件位置ToolStripMenuItem, ePA中打开ToolStripMenuItem, 旧版打开ToolStripMenuItem, 导入jsonToolStripMenuItem });
             toolStripSplitButton2.Image = (System.Drawing.Image)resources.GetObject("toolStripSplitButton2.Image");
             toolStripSplitButton2.ImageTransparentColor = System.Drawing.Color.Magenta;
             toolStripSplitButton2.Name = "toolStripSplitButton2";
@@ -315,6 +316,13 @@ namespace Hydro.MapUI
             旧版打开ToolStripMenuItem.Text = "旧版打开";
             旧版打开ToolStripMenuItem.Visible = false;
             旧版打开ToolStripMenuItem.Click += 旧版打开ToolStripMenuItem_Click;
+            // 
+            // 导入jsonToolStripMenuItem
+            // 
+            导入jsonToolStripMenuItem.Name = "导入jsonToolStripMenuItem";
+            导入jsonToolStripMenuItem.Size = new System.Drawing.Size(148, 22);
+            导入jsonToolStripMenuItem.Text = "导入json";
+            导入jsonToolStripMenuItem.Click += 导入jsonToolStripMenuItem_Click;
             // 
             // toolStripButton_save
             // 
@@ -1457,6 +1465,7 @@ namespace Hydro.MapUI
         private ToolStripMenuItem 打开文件位置ToolStripMenuItem;
         private ToolStripMenuItem ePA中打开ToolStripMenuItem;
         private ToolStripMenuItem 旧版打开ToolStripMenuItem;
+        private ToolStripMenuItem 导入jsonToolStripMenuItem;
         private ToolStripSplitButton toolStripButton_save;
         private ToolStripMenuItem 另存为ToolStripMenuItem;
         private ToolStripMenuItem 以当前视角另存ToolStripMenuItem;
