@@ -502,11 +502,17 @@ namespace Hydro.MapUI
             float left = Math.Min(p1.X, p2.X), right = Math.Max(p1.X, p2.X), top = Math.Max(p1.Y, p2.Y), bottom = Math.Min(p1.Y, p2.Y);
             var corners = new[] { new PointF(left, top), new PointF(right, top), new PointF(left, bottom) }
                 .Select(p => WorldPointToMapPoint(p, template.BackGroundElev)).ToArray();
+            // The corners go to device pixels and the image is drawn without the world
+            // transform: libgdiplus (Mono) ignores that transform when drawing to a parallelogram.
+            using (var transform = bufferG.Transform) transform.TransformPoints(corners);
+            var state = bufferG.Save();
+            bufferG.ResetTransform();
             using (var stream = System.IO.File.OpenRead(template.BackGroundImg_FullPath))
             using (var image = Image.FromStream(stream))
             {
                 bufferG.DrawImage(image, corners);
             }
+            bufferG.Restore(state);
         }
 
         /// <summary>

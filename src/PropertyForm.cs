@@ -350,7 +350,7 @@ namespace Hydro.MapUI
             map.selectedObjs.ForEach(o => o.Selected = false);
             map.selectedObjs.Clear();
             selectionSet.CurrentSelectedObjects.ForEach(o => { o.Selected = true; map.selectedObjs.Add(o); });
-            ShowProperties(map.selectedObjs);
+            SetObjs(map.selectedObjs);
             map.SetMapInvalidate();
         }
 
