@@ -608,7 +608,8 @@ namespace Hydro.MapUI
                 var fileName = ofd.FileName;
                 _Network.BuildFromInp(fileName);
                 _Template.filePath = fileName;
-
+                // SetData keeps the view of a template that is already set, so the new network is centred here.
+                InitCenter();
                 SetData(_Template);
 
             }
@@ -627,7 +628,8 @@ namespace Hydro.MapUI
                 var fileName = ofd.FileName;
                 _Network.BuildFromInp(fileName);
                 _Template.filePath = fileName;
-
+                // SetData keeps the view of a template that is already set, so the new network is centred here.
+                InitCenter();
                 SetData(_Template);
 
 

@@ -317,6 +317,7 @@ namespace Hydro.MapUI
             if (float.TryParse(input, out float result))
             {
                 zoom = result;
+                SetMapInvalidate();
             }
         }
 

@@ -297,7 +297,7 @@ namespace Hydro.MapUI
             }
             set
             {
-                label_zoom.Text = "Zoom：" + zoom.ToString("0.000");
+                label_zoom.Text = "Zoom：" + value.ToString("0.000");
                 mapOption.zoom = value;
             }
         }

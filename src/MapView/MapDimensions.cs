@@ -13,7 +13,7 @@ namespace Hydro.MapView
         public double rotationF { get; set; } = 90;
         public bool isEditMode { get; set; } = true;
         public bool Lock2DView { get; set; }
-        public bool IsOrtho { get; set; }
+        public bool IsOrtho { get; set; } = true;
         public bool isShowPic { get; set; }
         public ColourType ColourNode { get; set; }
         public ColourType ColourLink { get; set; }
