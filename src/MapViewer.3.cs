@@ -362,6 +362,9 @@ namespace Hydro.MapUI
                         case MouseState.PipeZ:
                         case MouseState.PipePoints:
                         case MouseState.PipePointsLine:
+                        case MouseState.CreateValve:
+                        case MouseState.CreatePump:
+                        case MouseState.CreateRepeater:
                             // The first click of a pipe only fixes its start junction. The second
                             // click, relative to that start, creates the link.
                             if (_select_junction1 == null)

@@ -249,7 +249,7 @@ namespace Hydro.MapUI
                     // upward. For example, if prefix+0 and prefix+1 are taken, the node gets
                     // prefix+2.
                     temp = $"{Default.GetPreString(n)}{frist}";
-                    while (_Nodes.Find(o => o.ID == temp) != null)
+                    while (_Nodes.Find(o => o != n && o.ID == temp) != null)
                     {
                         frist++;
                         temp = $"{Default.GetPreString(n)}{frist}";

@@ -217,16 +217,7 @@ namespace Hydro.MapUI.Tests
             using (var host = new TestHost())
             {
                 var source = Picture(host);
-                var titles = TestHost.WithDialogs(() => host.Click("添加底图ToolStripMenuItem"), f =>
-                {
-                    var all = new List<Control>();
-                    Action<Control> walk = null;
-                    walk = c => { foreach (Control x in c.Controls) { all.Add(x); walk(x); } };
-                    walk(f);
-                    all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = source;
-                    all.OfType<Button>().First(b => b.Text == "Open").PerformClick();
-                    return DialogResult.OK;
-                });
+                var titles = TestHost.WithDialogs(() => host.Click("添加底图ToolStripMenuItem"), TestHost.FileDialog(source));
                 Assert.NotEmpty(titles);
                 var bg = host.Template.BackGroundImg_FullPath;
                 Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(bg));

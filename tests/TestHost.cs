@@ -96,6 +96,37 @@ namespace Hydro.MapUI.Tests
             return seen;
         }
 
+        public static System.Collections.Generic.IEnumerable<Control> All(Control c)
+        {
+            foreach (Control x in c.Controls) { yield return x; foreach (var y in All(x)) yield return y; }
+        }
+
+        /// <summary>
+        /// Answers Mono's open/save dialog: opens an empty folder of its own (Mono remembers the folder,
+        /// so it must outlive the test, and it lists no pictures, whose thumbnails Mono makes on a thread
+        /// that throws once the dialog is gone), types the file's full path and presses Open/Save after
+        /// this tick, so that a message box it raises can be answered (with Yes). Gives up with Cancel
+        /// after about 3 seconds.
+        /// </summary>
+        public static Func<Form, DialogResult> FileDialog(string path)
+        {
+            return f =>
+            {
+                var box = All(f).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                if (box == null) return DialogResult.Yes;
+                f.Tag = (f.Tag as int? ?? 0) + 1;
+                if ((int)f.Tag == 1)
+                {
+                    var view = All(f).First(c => c.GetType().Name == "MWFFileView");
+                    var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "hydro-test-dialogs")).FullName;
+                    view.GetType().GetMethod("ChangeDirectory", BindingFlags.Instance | BindingFlags.Public, null, new[] { typeof(object), typeof(string) }, null).Invoke(view, new object[] { null, folder });
+                    box.Text = path;
+                    f.BeginInvoke((Action)All(f).OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick);
+                }
+                return (int)f.Tag > 60 ? DialogResult.Cancel : DialogResult.None;
+            };
+        }
+
         public void Dispose()
         {
             Form.Close();

@@ -38,14 +38,14 @@ namespace Hydro.MapUI.Tests
                 File.WriteAllText(moved, text.Substring(0, coordinates) + string.Join("\n", text.Substring(coordinates).Split('\n')
                     .Select(l => l.Split('\t')).Select(t => t.Length == 3 && !t[0].StartsWith(";") ? t[0] + "\t" + (float.Parse(t[1]) + 100) + "\t" + t[2] : string.Join("\t", t))));
 
-                TestHost.WithDialogs(() => host.Click("toolStripSplitButton2"), f => OpenFile(f, moved));
+                TestHost.WithDialogs(() => host.Click("toolStripSplitButton2"), TestHost.FileDialog(moved));
                 Assert.Equal(moved, host.Map._Template.filePath);
                 Assert.Equal(14, host.Net.Nodes.Count);
                 Assert.Equal(100f, host.Node<NodeViewModel>("R0").X);
                 Assert.Equal(host.Net.Nodes.Average(n => n.X), host.Map.MapCenter.X, 3);
 
                 // 旧版打开 is hidden in the menu; its handler opens the same way
-                TestHost.WithDialogs(() => host.Call("旧版打开ToolStripMenuItem_Click", null, EventArgs.Empty), f => OpenFile(f, host.InpPath));
+                TestHost.WithDialogs(() => host.Call("旧版打开ToolStripMenuItem_Click", null, EventArgs.Empty), TestHost.FileDialog(host.InpPath));
                 Assert.Equal(host.InpPath, host.Map._Template.filePath);
                 Assert.Equal(0f, host.Node<NodeViewModel>("R0").X);
                 Assert.Equal(host.Net.Nodes.Average(n => n.X), host.Map.MapCenter.X, 3);
@@ -364,14 +364,6 @@ namespace Hydro.MapUI.Tests
                         if (bitmap.GetPixel(x, y).ToArgb() == colour.ToArgb()) count++;
                 return count;
             }
-        }
-
-        /// <summary>Mono's file dialog: type the path into its file-name box and press Open.</summary>
-        static DialogResult OpenFile(Form dialog, string path)
-        {
-            dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-            ((Button)dialog.AcceptButton).PerformClick();
-            return DialogResult.OK;
         }
 
         static DialogResult Fill(Form dialog, string text)

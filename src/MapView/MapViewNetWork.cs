@@ -94,7 +94,7 @@ namespace Hydro.MapView
         public List<IBaseViewModel> Add(MapViewNetWork net, NodeViewModel add_startNode = null)
         {
             net.BuildRelation();
-            var merged = add_startNode == null ? null : net.StartPoint;
+            var merged = add_startNode == null || net.StartPoint == null ? null : net.Nodes.Find(n => n.ID == net.StartPoint.ID);
             var added = new List<IBaseViewModel>();
             foreach (var node in net.Nodes.ViewNodes.ToList())
             {

@@ -65,15 +65,18 @@ namespace Hydro.MapView.Common
             var property = obj.GetType().GetProperty(propertyName);
             Push(() => property.SetValue(obj, oldValue), () => property.SetValue(obj, newValue));
         }
-        /// <summary>"Map"：视角从 oldValue 变为 newValue，撤销时把旧视角写回 view</summary>
+        /// <summary>"Map"：视角（缩放、中心、平面旋转、俯视角）从 oldValue 变为 newValue，撤销时把旧视角写回 view；
+        /// 编辑模式、正交、底图与着色等开关不属于视角，不随之撤销</summary>
         public static void AddCommand(this MapDimensions view, string type, MapDimensions oldValue, MapDimensions newValue)
         {
             var olds = oldValue.Copy();
             var news = newValue.Copy();
             Action<MapDimensions> set = value =>
             {
-                foreach (var p in typeof(MapDimensions).GetProperties().Where(p => p.CanWrite))
-                    p.SetValue(view, p.GetValue(value));
+                view.zoom = value.zoom;
+                view.Center = value.Center;
+                view.rotation = value.rotation;
+                view.rotationF = value.rotationF;
             };
             Push(() => set(olds), () => set(news));
         }
