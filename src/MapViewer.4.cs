@@ -541,6 +541,7 @@ namespace Hydro.MapUI
                     {
                         MovePointbyLength(l.StartNode, l.EndNode, (float)长度);
                     }
+                    l.Length = (float)长度;
                     SetMapInvalidate();
                 }
             }

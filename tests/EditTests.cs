@@ -152,6 +152,7 @@ namespace Hydro.MapUI.Tests
                 // R0 has one link, J0 two: the free end R0 moves
                 TestHost.WithDialogs(() => h.Click("设置长度ToolStripMenuItem"), f => { foreach (var t in TestHost.All(f).OfType<TextBox>()) t.Text = "15"; return DialogResult.OK; });
                 Assert.Equal("-5 0 0;10 0 0", P("R0", "J0"));
+                Assert.Equal(15f, h.Link("P0").Length);
                 h.Click("设为关闭ToolStripMenuItem");
                 Assert.Equal(ObjectEnum.StatusType.CLOSED, h.Link("P0").Status);
 
