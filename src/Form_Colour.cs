@@ -110,6 +110,7 @@ namespace Hydro.MapUI
             {
                 floors = new List<ColourItem>();
             }
+            lastState = Copy.DeepCopy(Colours);
         }
 
         private void AddFloorButton_Click(object sender, EventArgs e)
@@ -136,7 +137,7 @@ namespace Hydro.MapUI
                 floors.RemoveAt(selectedIndex);
 
                 // 撤销操作，必须在删除后进行前面直接
-                undoStack.Push(new List<Colour>(Colours));
+                Record();
 
                 // 清空重做栈 不然就有问题！
                 redoStack.Clear();
@@ -172,10 +173,10 @@ namespace Hydro.MapUI
         {
             if (undoStack.Count > 0)
             {
-                // The current state goes onto the redo stack before it is replaced. Only the item
-                // list is redrawn; comboBox1 keeps its entries.
-                redoStack.Push(new List<Colour>(Colours));
-                Colours = undoStack.Pop();
+                // The current state goes onto the redo stack and the state before the last change
+                // is copied back into the same list.
+                redoStack.Push(lastState);
+                Restore(undoStack.Pop());
 
                 UpdateColourItemList();
             }
@@ -185,11 +186,29 @@ namespace Hydro.MapUI
         {
             if (redoStack.Count > 0)
             {
-                undoStack.Push(new List<Colour>(Colours));
-                Colours = redoStack.Pop();
+                undoStack.Push(lastState);
+                Restore(redoStack.Pop());
 
                 UpdateColourItemList();
             }
+        }
+
+        /// <summary>
+        /// Deep copy of the state after the last recorded change. Record pushes it as the state to
+        /// undo to, so each undo step holds the schemes as they were, not the same objects.
+        /// </summary>
+        private List<Colour> lastState;
+        private void Record()
+        {
+            undoStack.Push(lastState);
+            lastState = Copy.DeepCopy(Colours);
+        }
+        private void Restore(List<Colour> state)
+        {
+            Colours.Clear();
+            Colours.AddRange(Copy.DeepCopy(state));
+            lastState = state;
+            UpdateColourList();
         }
 
         private void CopyFloorButton_Click(object sender, EventArgs e)
@@ -211,8 +230,7 @@ namespace Hydro.MapUI
                 floors.Add(new ColourItem(copiedFloor));
 
                 // 撤销操作
-                // NOTE: 需要进行"浅拷贝"！
-                undoStack.Push(new List<Colour>(Colours));
+                Record();
 
                 // 清空重做栈
                 redoStack.Clear();
@@ -283,7 +301,7 @@ namespace Hydro.MapUI
                 ClearProperties();
 
                 // 撤销操作，必须在删除后进行前面直接
-                undoStack.Push(new List<Colour>(Colours));
+                Record();
 
                 // 清空重做栈 不然就有问题！
                 redoStack.Clear();
@@ -322,7 +340,7 @@ namespace Hydro.MapUI
             UpdateColourItemList();
 
             // 撤销操作，必须在删除后进行前面直接
-            undoStack.Push(new List<Colour>(Colours));
+            Record();
 
             // 清空重做栈 不然就有问题！
             redoStack.Clear();

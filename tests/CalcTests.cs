@@ -304,6 +304,13 @@ namespace Hydro.MapUI.Tests
                     Assert.Equal(Color.Green, scheme.Items[0].value);
                     Press(f, "simpleButton6");
                     Assert.True(scheme.Items.Count == 0 && list.Items.Count == 0);
+                    Press(f, "撤消UToolStripMenuItem");
+                    scheme = (Colour)Part<ComboBox>(f, "comboBox1").SelectedItem;
+                    Assert.Equal(new[] { Color.Green }, scheme.Items.Select(i => i.value));
+                    Assert.Same(host.Template.Colours, TestHost.Field(f, "Colours").GetValue(f));
+                    Press(f, "重复RToolStripMenuItem");
+                    scheme = (Colour)Part<ComboBox>(f, "comboBox1").SelectedItem;
+                    Assert.True(scheme.Items.Count == 0 && list.Items.Count == 0);
 
                     Press(f, "simpleButton2");
                     Press(f, "btn_useColour");
