@@ -492,6 +492,9 @@ namespace Hydro.MapUI
 
 
 
+        /// <summary>已读入的底图及其文件（路径与修改时间），文件不变时重绘不再解码</summary>
+        Image _backGroundImage;
+        string _backGroundKey;
         /// <summary>
         /// 底图：模板的底图文件拉伸在两个角点之间，位于底图标高上，仅在显示底图时绘制。
         /// </summary>
@@ -507,11 +510,16 @@ namespace Hydro.MapUI
             using (var transform = bufferG.Transform) transform.TransformPoints(corners);
             var state = bufferG.Save();
             bufferG.ResetTransform();
-            using (var stream = System.IO.File.OpenRead(template.BackGroundImg_FullPath))
-            using (var image = Image.FromStream(stream))
+            string key = template.BackGroundImg_FullPath + System.IO.File.GetLastWriteTimeUtc(template.BackGroundImg_FullPath).Ticks;
+            if (key != _backGroundKey)
             {
-                bufferG.DrawImage(image, corners);
+                _backGroundImage?.Dispose();
+                using (var stream = System.IO.File.OpenRead(template.BackGroundImg_FullPath))
+                using (var image = Image.FromStream(stream))
+                    _backGroundImage = new Bitmap(image);
+                _backGroundKey = key;
             }
+            bufferG.DrawImage(_backGroundImage, corners);
             bufferG.Restore(state);
         }
 
