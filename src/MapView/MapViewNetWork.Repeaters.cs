@@ -40,8 +40,7 @@ namespace Hydro.MapView
                     var previous = r.StartNode;
                     for (int i = 0; i < points.Count; i++)
                     {
-                        var copy = Copy.DeepCopy(template.network);
-                        copy.BuildRelation();
+                        var copy = template.network.DeepCopyByBin();
                         var basePoint = copy.Nodes.Find(n => n.ID == template.Node1) ?? copy.Nodes.ViewNodes.FirstOrDefault();
                         if (basePoint == null) break;
                         float z = r.StartNode.Elev + (r.EndNode.Elev - r.StartNode.Elev) * (i + 1) / (points.Count + 1);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using Hydro.CommonBase;
 using Hydro.Core;
 using Hydro.Core.Model;
 using Newtonsoft.Json;
@@ -188,7 +189,7 @@ namespace Hydro.MapView
         /// <summary>通过序列化得到独立的副本，关系已建立</summary>
         public MapViewNetWork DeepCopyByBin()
         {
-            var copy = JsonConvert.DeserializeObject<MapViewNetWork>(WriteToJson());
+            var copy = Copy.DeepCopy(this);
             copy.BuildRelation();
             return copy;
         }
