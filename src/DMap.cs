@@ -150,6 +150,8 @@ namespace Hydro.MapUI
             base.OnMouseWheel(e);
             if (Inited)
                 onMouseWheel(e);
+            // Handled, so the wheel is not passed on to the viewer, which would zoom again.
+            if (Inited && e is HandledMouseEventArgs handled) handled.Handled = true;
         }
 
 

@@ -171,6 +171,13 @@ namespace Hydro.MapUI
             return _ResultObjs;
         }
 
+        // Under Mono the wheel goes to the focused control, this viewer, not to the map panel under
+        // the cursor, which never takes focus (focusing it would take the viewer's keys).
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            if (map.RectangleToScreen(map.ClientRectangle).Contains(MousePosition)) mapMouseWheel(e);
+            else base.OnMouseWheel(e);
+        }
         private void mapMouseWheel(MouseEventArgs e)//地图缩放
         {
             base.OnMouseWheel(e);
@@ -783,7 +790,7 @@ namespace Hydro.MapUI
 
             // A pipe is finished by clicking a node, or by double-clicking empty space, which
             // first creates a junction at p and z. Clicking a link gives no second node.
-            if (clickedJunction != null || isdoubleClick)
+            if (clickedJunction is NodeViewModel || isdoubleClick)
             {
                 if (clickedJunction is NodeViewModel j)
                 {

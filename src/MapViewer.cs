@@ -888,7 +888,7 @@ namespace Hydro.MapUI
         private System.ComponentModel.IContainer components = null;
         bool is45view = true;
 
-        const float MinZoom = 0.0001f;
+        const float MinZoom = 0.01f;
         const float MaxZoom = 10000f;
         PointF PMin_Show;
         PointF PMax_Show;

@@ -354,9 +354,11 @@ namespace Hydro.MapUI.Tests
         {
             string inp = Path.Combine(Path.GetTempPath(), "validate-" + Guid.NewGuid().ToString("N") + ".inp");
             File.WriteAllText(inp, "[JUNCTIONS]\nJ1 0\nJ2 0\nJ3 0\nJ4 0\nJ5 0\nJ5 0\n[RESERVOIRS]\nR1 10\n" +
-                "[PIPES]\nP1 R1 J1 1 100 100\nP2 J1 J1 1 100 100\nP3 J1 X 1 100 100\nP4 J3 J4 1 100 100\nP4 R1 J5 1 100 100\n[END]\n");
+                "[PIPES]\nP1 R1 J1 1 100 100\nP2 J1 J1 1 100 100\nP4 J3 J4 1 100 100\nP4 R1 J5 1 100 100\n[END]\n");
             var net = new MapViewNetWork();
             try { net.BuildFromInp(inp); } finally { File.Delete(inp); }
+            net.Links.Add(new PipeViewModel { ID = "P3", Node1 = "J1", Node2 = "X" }); // the reader refuses such a pipe
+            net.BuildRelation();
             var ids = net.CheckValidate().ToDictionary(p => p.Key, p => string.Join(",", p.Value.Select(o => o.ID).OrderBy(x => x)));
             Assert.Equal("J2,J5", ids["孤立节点"]);          // the second J5 has no link
             Assert.Equal("P3", ids["端点缺失的管线"]);

@@ -111,6 +111,12 @@ namespace Hydro.MapUI.Tests
                 Mouse("Up", At(8, -3));
                 Assert.Equal("10 -3 0", P("J6"));
                 Assert.Equal("Pipe J0 J6", L("P14"));
+
+                // a link is no end node: clicking P0 (midpoint 5,0) creates and records nothing
+                var undo = (Stack<Action[]>)typeof(Hydro.MapView.Common.MapObjectExtensions).GetField("undoStack", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                var (links, commands) = (h.Net.Links.Count, undo.Count);
+                Tool("toolStripButton_新建管线", 0, 6, 5, 0);
+                Assert.Equal((links, commands), (h.Net.Links.Count, undo.Count));
             }
         }
 
@@ -226,6 +232,13 @@ namespace Hydro.MapUI.Tests
                 Assert.Equal("0 3 0;10 3 0;20 0 0", P("R0", "J0", "J1"));
                 Undo();
                 Assert.Equal("0 0 0;10 0 0", P("R0", "J0"));
+
+                // dropped on another node, the dragged node snaps there and a pipe joins the two
+                Key(Keys.Escape);
+                Click(15, 5);
+                Drag(15, 5, 20, -4);
+                Assert.Equal("Pipe M6 T0", L("P12"));
+                Assert.True(N("M6").Links.Contains(h.Link("P12")) && N("T0").Links.Contains(h.Link("P12")));
             }
         }
 
@@ -431,6 +444,16 @@ namespace Hydro.MapUI.Tests
                 Assert.Equal((2 + 4, 1 + 2 + 3), (net.Nodes.Count, net.Links.Count));
                 Assert.Equal("10 0 1;20 0 2", P("J0", "J1"));
                 Assert.True(N("J0").Links.Count == 3 && N("J1").Links.Count == 3);
+
+                // saving (after switching to edit mode) leaves the copies out, so they expand once again
+                TestHost.WithDialogs(() => h.Click("toolStripButton_save"));
+                h.Click("toolStripButton_save");
+                Assert.Equal("A B RP0", string.Join(" ", Read(inp).MapObjects.Select(o => o.ID)));
+                h.Map.SetEditMode(false);
+                h.Map.SetData(new Template { filePath = inp });
+                net = h.Net;
+                rp = (RepeaterViewModel)net.Links.Find(l => l.ID == "RP0");
+                Assert.Equal((6, 6), (net.Nodes.Count, net.Links.Count));
 
                 h.Map.SetEditMode(true);
                 h.Map.LoadData();

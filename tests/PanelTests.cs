@@ -150,6 +150,14 @@ namespace Hydro.MapUI.Tests
                     Assert.Equal(5f, viewer.MapCenter.X, 3);
                     Assert.True(viewer.zoom > 1.5f * host.Map.zoom, viewer.zoom + " vs " + host.Map.zoom);
                 }
+                // a box over empty map: the smallest zoom, which the area labels' font can be drawn at
+                using (var magnifier = new Form_Magnifier(new List<IBaseViewModel>()))
+                {
+                    magnifier.Show();
+                    Application.DoEvents();
+                    magnifier.viewer.Refresh();
+                    Assert.Equal(0.01f, magnifier.viewer.zoom);
+                }
             }
         }
 

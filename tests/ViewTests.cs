@@ -23,6 +23,12 @@ namespace Hydro.MapUI.Tests
                 Assert.Equal(host.Net.Nodes.Average(n => n.X), host.Map.MapCenter.X, 3);
                 Assert.Equal(host.Net.Nodes.Average(n => n.Y), host.Map.MapCenter.Y, 3);
                 Assert.Equal(90, host.Map.RotationF);
+
+                // a pipe to an undefined node fails the load, which shows an empty network
+                var bad = Path.Combine(host.Folder, "bad.inp");
+                File.WriteAllText(bad, "[JUNCTIONS]\nJ2 0\n[PIPES]\nP3 J2 J9 5 20 120\n");
+                host.Map.SetData(new Template { filePath = bad });
+                Assert.Empty(host.Net.MapObjects);
             }
         }
 
@@ -91,6 +97,12 @@ namespace Hydro.MapUI.Tests
                 Assert.True(Redrawn(host));
                 Mouse(host, "mapMouseWheel", MouseButtons.None, 300, 200, -240);
                 Assert.Equal(zoom / Math.Pow(2, 0.1), host.Map.zoom, 3);
+
+                // a real wheel goes to the focused control, the viewer: over the map it zooms
+                var map = (Control)host.Get("map");
+                Cursor.Position = map.PointToScreen(new Point(10, 10));
+                host.Call("OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 0, 0, 120));
+                Assert.Equal(zoom, host.Map.zoom, 3);
             }
         }
 
@@ -155,9 +167,9 @@ namespace Hydro.MapUI.Tests
                 host.Map.zoom = 9999f;
                 Mouse(host, "mapMouseWheel", MouseButtons.None, 300, 200, 1200);
                 Assert.Equal(10000f, host.Map.zoom);
-                host.Map.zoom = 0.0002f;
+                host.Map.zoom = 0.02f;
                 Mouse(host, "mapMouseWheel", MouseButtons.None, 300, 200, -1200);
-                Assert.Equal(0.0001f, host.Map.zoom);
+                Assert.Equal(0.01f, host.Map.zoom);
             }
         }
 

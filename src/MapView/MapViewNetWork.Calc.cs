@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Hydro.Core;
 using Hydro.Core.Model;
 
 namespace Hydro.MapView
@@ -20,23 +19,14 @@ namespace Hydro.MapView
         /// </summary>
         public void Calc(string inpPath, string configPath)
         {
-            // 浏览模式下重复器展开出的对象不写入模板自己的文件（否则再读入时成为普通对象）；
-            // 求解用含展开对象的临时文件，已展开的重复器在其中关闭，由展开出的管线过水。
-            var shown = expandedObjects.ToList();
+            // 浏览模式下重复器展开出的对象不写入模板自己的文件，求解用含展开对象的临时文件。
             string solvePath = inpPath;
-            if (shown.Count > 0)
+            if (expandedObjects.Count > 0)
             {
                 solvePath = Path.Combine(Path.GetTempPath(), "calc-" + Guid.NewGuid().ToString("N") + ".inp");
-                var open = Links.OfType<RepeaterViewModel>().Where(r => r.Status == RepeaterViewModel.RepeatStatus.Expanded)
-                    .Cast<LinkCalcModel>().Where(r => r.Status != ObjectEnum.StatusType.CLOSED).ToList();
-                open.ForEach(r => r.Status = ObjectEnum.StatusType.CLOSED);
-                try { BuildToInp(solvePath, null, inpPath); }
-                finally { open.ForEach(r => r.Status = ObjectEnum.StatusType.OPEN); }
-                Nodes.RemoveAll(n => shown.Contains(n as IBaseViewModel));
-                Links.RemoveAll(l => shown.Contains(l));
+                BuildToInp(solvePath, null, inpPath, false, true);
             }
-            try { BuildToInp(inpPath); }
-            finally { Nodes.AddRange(shown.OfType<NodeViewModel>()); Links.AddRange(shown.OfType<LinkViewModel>()); }
+            BuildToInp(inpPath);
             Epanet.Project project;
             try { project = Epanet.Project.Open(solvePath); }
             finally { if (solvePath != inpPath) File.Delete(solvePath); }

@@ -90,6 +90,8 @@ namespace Hydro.MapView
                 }
             }
             BuildRelation();
+            var open = Links.Find(l => l.StartNode == null || l.EndNode == null);
+            if (open != null) throw new InvalidDataException($"管线 {open.ID} 的节点 {(open.StartNode == null ? open.Node1 : open.Node2)} 未定义");
         }
         static ObjectEnum.StatusType ParseStatus(string s)
         {
@@ -99,37 +101,42 @@ namespace Hydro.MapView
         /// <summary>
         /// 写出 INP。coordinates 给出时替换 [COORDINATES] 节；本类不处理的节（[OPTIONS]、[PATTERNS] 等）
         /// 从 srcPath（未给出时为目标文件本身）原样保留。prompt 为 true 且文件已存在时先询问是否覆盖。
+        /// 重复器展开出的对象不写入（否则再读入时成为普通对象，重复器又展开一次）；withExpanded 为 true 时
+        /// （计算用的临时文件）写入，已展开的重复器关闭，由展开出的管线过水。
         /// </summary>
-        public void BuildToInp(string path, string coordinates = null, string srcPath = null, bool prompt = false)
+        public void BuildToInp(string path, string coordinates = null, string srcPath = null, bool prompt = false, bool withExpanded = false)
         {
             if (prompt && File.Exists(path) && !message.show("提醒", "文件已存在，是否覆盖？", MessageBoxButtons.OKCancel)) return;
+            var skip = new HashSet<IBaseViewModel>(withExpanded ? new List<IBaseViewModel>() : expandedObjects);
+            var nodes = Nodes.ViewNodes.Where(n => !skip.Contains(n)).ToList();
+            var links = Links.ViewLinks.Where(l => !skip.Contains(l)).ToList();
             var sb = new StringBuilder();
             sb.AppendLine("[JUNCTIONS]");
-            foreach (var n in Nodes.ViewNodes.Where(n => !(n is ReservoirViewModel) && !(n is TankViewModel)))
+            foreach (var n in nodes.Where(n => !(n is ReservoirViewModel) && !(n is TankViewModel)))
                 sb.AppendLine($"{n.ID}\t{S(n.Elev)}\t{S(n.Demand)}" + (n is MeterViewModel ? "\t;Type=Meter" : n is NozzleViewModel ? "\t;Type=Nozzle" : ""));
             sb.AppendLine().AppendLine("[RESERVOIRS]");
-            foreach (var r in reservoirs)
+            foreach (var r in nodes.OfType<ReservoirViewModel>())
                 sb.AppendLine($"{r.ID}\t{S(r.Head)}\t;Elev={S(r.Elev)}");
             sb.AppendLine().AppendLine("[TANKS]");
-            foreach (var t in Nodes.OfType<TankViewModel>())
+            foreach (var t in nodes.OfType<TankViewModel>())
                 sb.AppendLine($"{t.ID}\t{S(t.Elev)}\t{S(t.Level)}\t{S(t.MinLevel)}\t{S(t.MaxLevel)}\t{S(t.Diameter)}\t0");
             sb.AppendLine().AppendLine("[PIPES]");
-            foreach (var p in Links.ViewLinks.Where(l => l is PipeViewModel || l is RepeaterViewModel))
+            foreach (var p in links.Where(l => l is PipeViewModel || l is RepeaterViewModel))
             {
-                sb.Append($"{p.ID}\t{p.Node1}\t{p.Node2}\t{S(p.Length)}\t{S(p.Diameter)}\t{S(p.Roughness)}\t{S(p.MinorLoss)}\t{(p.Status == ObjectEnum.StatusType.CLOSED ? "Closed" : "Open")}");
+                sb.Append($"{p.ID}\t{p.Node1}\t{p.Node2}\t{S(p.Length)}\t{S(p.Diameter)}\t{S(p.Roughness)}\t{S(p.MinorLoss)}\t{(p.Status == ObjectEnum.StatusType.CLOSED || withExpanded && p is RepeaterViewModel shown && shown.Status == RepeaterViewModel.RepeatStatus.Expanded ? "Closed" : "Open")}");
                 sb.AppendLine(p is RepeaterViewModel rp ? $"\t;Type=Repeater RepeatTimes={rp.RepeatTimes}" + (rp.TemplateID == null ? "" : " TemplateID=" + rp.TemplateID) : "");
             }
             sb.AppendLine().AppendLine("[PUMPS]");
-            foreach (var p in Links.OfType<PumpViewModel>())
+            foreach (var p in links.OfType<PumpViewModel>())
                 sb.AppendLine($"{p.ID}\t{p.Node1}\t{p.Node2}\t{p.Parameters}");
             sb.AppendLine().AppendLine("[VALVES]");
-            foreach (var v in Links.OfType<ValveViewModel>())
+            foreach (var v in links.OfType<ValveViewModel>())
                 sb.AppendLine($"{v.ID}\t{v.Node1}\t{v.Node2}\t{S(v.Diameter)}\t{v.ValveType}\t{S(v.Setting)}\t{S(v.MinorLoss)}");
             sb.AppendLine().AppendLine("[STATUS]");
-            foreach (var l in Links.Where(l => (l is ValveViewModel || l is PumpViewModel) && l.Status == ObjectEnum.StatusType.CLOSED))
+            foreach (var l in links.Where(l => (l is ValveViewModel || l is PumpViewModel) && l.Status == ObjectEnum.StatusType.CLOSED))
                 sb.AppendLine($"{l.ID}\tClosed");
             sb.AppendLine().AppendLine("[TAGS]");
-            foreach (var o in MapObjects.Where(o => o.Tags != null))
+            foreach (var o in nodes.Cast<IBaseViewModel>().Concat(links).Where(o => o.Tags != null))
                 foreach (var tag in o.Tags)
                     sb.AppendLine($"{(o.isNode() ? "NODE" : "LINK")}\t{o.ID}\t{tag}");
             sb.AppendLine();
@@ -137,7 +144,7 @@ namespace Hydro.MapView
             else
             {
                 sb.AppendLine("[COORDINATES]");
-                foreach (var n in Nodes)
+                foreach (var n in nodes)
                     sb.AppendLine($"{n.ID}\t{S(n.X)}\t{S(n.Y)}");
             }
             sb.AppendLine();
