@@ -81,8 +81,11 @@ namespace Hydro.MapView
             link.Diameter = 100;
             link.Length = (float)Math.Sqrt(Math.Pow(n1.X - n2.X, 2) + Math.Pow(n1.Y - n2.Y, 2) + Math.Pow(n1.Elev - n2.Elev, 2));
             Links.Add(link);
-            n1.Links.Add(link);
-            if (n2 != n1) n2.Links.Add(link);
+            foreach (var n in new[] { n1, n2 }.Distinct())
+            {
+                n.Links.Add(link);
+                n.MaxDiameter = Math.Max(n.MaxDiameter, link.Diameter);
+            }
             return link;
         }
         public PipeViewModel AddPipe(NodeViewModel n1, NodeViewModel n2) { return AddLink(new PipeViewModel(), n1, n2); }
