@@ -15,8 +15,8 @@ namespace Hydro.MapUI
     public class Form_Colour : Form
     {
         /// <summary>
-        /// Each entry is a snapshot of the Colours list taken after a change. The List copy holds
-        /// the same Colour objects, not copies of them.
+        /// Each entry is a deep copy of the Colours list taken just before a change, so it holds
+        /// the schemes as they were, not the same Colour objects.
         /// </summary>
         private Stack<List<Colour>> undoStack;
         private Stack<List<Colour>> redoStack;
@@ -32,8 +32,8 @@ namespace Hydro.MapUI
 
         /// <summary>
         /// Reads the items of the scheme selected in comboBox1, or null when none is selected. The
-        /// setter writes to Colours[0], not to the selected scheme, and first adds a LINK scheme if
-        /// the list is empty.
+        /// setter writes to the selected scheme, if any, and first adds a LINK scheme if the list
+        /// is empty.
         /// </summary>
         private List<ColourItem> floors
         {
@@ -46,7 +46,8 @@ namespace Hydro.MapUI
                 if (Colours.Count == 0)
                     Colours.Add(new Colour(ColourType.LINK));
 
-                Colours[0].Items = value;
+                if (CurrenColour != null)
+                    CurrenColour.Items = value;
             }
         }
         private MapViewer map;
@@ -104,17 +105,18 @@ namespace Hydro.MapUI
             UpdateColourItemList();
 
 
-            // floors is null when the current type has no scheme. The setter then stores the empty
-            // list in Colours[0].
+            // floors is null when the current type has no scheme. The setter then only adds a LINK
+            // scheme when there are no schemes at all.
             if (floors == null)
             {
                 floors = new List<ColourItem>();
             }
-            lastState = Copy.DeepCopy(Colours);
         }
 
         private void AddFloorButton_Click(object sender, EventArgs e)
         {
+            if (CurrenColour == null)
+                return;
             var newFloor = new ColourItem();
 
             floors.Add(newFloor);
@@ -134,10 +136,10 @@ namespace Hydro.MapUI
                 int selectedIndex = FloorsListBox.SelectedIndex;
                 var selectedFloor = floors[selectedIndex];
 
-                floors.RemoveAt(selectedIndex);
-
-                // 撤销操作，必须在删除后进行前面直接
+                // 撤销操作，必须在删除前进行
                 Record();
+
+                floors.RemoveAt(selectedIndex);
 
                 // 清空重做栈 不然就有问题！
                 redoStack.Clear();
@@ -175,7 +177,7 @@ namespace Hydro.MapUI
             {
                 // The current state goes onto the redo stack and the state before the last change
                 // is copied back into the same list.
-                redoStack.Push(lastState);
+                redoStack.Push(Copy.DeepCopy(Colours));
                 Restore(undoStack.Pop());
 
                 UpdateColourItemList();
@@ -186,7 +188,7 @@ namespace Hydro.MapUI
         {
             if (redoStack.Count > 0)
             {
-                undoStack.Push(lastState);
+                undoStack.Push(Copy.DeepCopy(Colours));
                 Restore(redoStack.Pop());
 
                 UpdateColourItemList();
@@ -194,20 +196,17 @@ namespace Hydro.MapUI
         }
 
         /// <summary>
-        /// Deep copy of the state after the last recorded change. Record pushes it as the state to
-        /// undo to, so each undo step holds the schemes as they were, not the same objects.
+        /// Called just before a change: the state to undo to is a deep copy of the schemes as they
+        /// are now.
         /// </summary>
-        private List<Colour> lastState;
         private void Record()
         {
-            undoStack.Push(lastState);
-            lastState = Copy.DeepCopy(Colours);
+            undoStack.Push(Copy.DeepCopy(Colours));
         }
         private void Restore(List<Colour> state)
         {
             Colours.Clear();
-            Colours.AddRange(Copy.DeepCopy(state));
-            lastState = state;
+            Colours.AddRange(state);
             UpdateColourList();
         }
 
@@ -225,12 +224,12 @@ namespace Hydro.MapUI
 
         private void PasteFloorButton_Click(object sender, EventArgs e)
         {
-            if (copiedFloor != null)
+            if (copiedFloor != null && CurrenColour != null)
             {
-                floors.Add(new ColourItem(copiedFloor));
-
                 // 撤销操作
                 Record();
+
+                floors.Add(new ColourItem(copiedFloor));
 
                 // 清空重做栈
                 redoStack.Clear();
@@ -293,15 +292,15 @@ namespace Hydro.MapUI
             {
                 ColourItem floor = floors[index];
 
+                // 撤销操作，必须在修改前进行
+                Record();
+
                 // Only the colour is written back; the range text boxes are not read here.
                 floor.value = colorPickEdit1.Color;
 
                 UpdateColourItemList();
 
                 ClearProperties();
-
-                // 撤销操作，必须在删除后进行前面直接
-                Record();
 
                 // 清空重做栈 不然就有问题！
                 redoStack.Clear();
@@ -336,11 +335,13 @@ namespace Hydro.MapUI
 
         private void ClearFloorsButton_Click(object sender, EventArgs e)
         {
+            if (CurrenColour == null)
+                return;
+            // 撤销操作，必须在删除前进行
+            Record();
+
             floors.Clear();
             UpdateColourItemList();
-
-            // 撤销操作，必须在删除后进行前面直接
-            Record();
 
             // 清空重做栈 不然就有问题！
             redoStack.Clear();
@@ -505,6 +506,8 @@ namespace Hydro.MapUI
 
         private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // The item list shows the scheme now selected, or nothing when none is.
+            UpdateColourItemList();
 
             // Fills the quick-generation fields from the selected scheme's stored settings.
             if (CurrenColour == null)
@@ -545,7 +548,10 @@ namespace Hydro.MapUI
 
         private void btn_useColour_Click(object sender, EventArgs e)
         {
-            // Exactly one scheme, across all types, ends up marked as chosen.
+            // Exactly one scheme, across all types, ends up marked as chosen. With none selected,
+            // nothing changes.
+            if (CurrenColour == null)
+                return;
             Colours.ForEach(c => c.isChoosed = false);
             CurrenColour.isChoosed = true;
         }
@@ -558,10 +564,13 @@ namespace Hydro.MapUI
         /// <summary>
         /// Also handles btn_defaultSettings. Node types index the node combo directly, while link
         /// types are offset by NodeTypeCount. E.g. NodeTypeCount 3 and a type value of 5 gives link
-        /// index 2. The templates are saved to file before the form closes.
+        /// index 2. The templates are saved to file before the form closes. With no scheme
+        /// selected, nothing is applied and the form stays open.
         /// </summary>
         private void btn_apply_Click(object sender, EventArgs e)
         {
+            if (CurrenColour == null)
+                return;
             Colours.ForEach(c => c.isChoosed = false);
             CurrenColour.isChoosed = true;
             // 更新用户修改

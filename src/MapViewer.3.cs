@@ -61,9 +61,9 @@ namespace Hydro.MapUI
                 PointF center = MapPointToWorldPoint(new PointF(location.X + (int)(size1.Width / 2), location.Y + (int)(size1.Height / 2)), 0);
                 MapCenter = center;
                 // The smaller ratio is used so the whole box fits. For example, with an 800x600 map
-                // and a 200x100 box, the ratios are 4 and 6, so zoom becomes 4. A zero-width or
-                // zero-height box gives an infinite ratio through float division.
-                zoom = Math.Min(1.0f * map.Width / size1.Width, 1.0f * map.Height / size1.Height);
+                // and a 200x100 box, the ratios are 4 and 6, so zoom becomes 4. A click without a
+                // drag gives an empty box and an infinite ratio, which the clamp reduces to MaxZoom.
+                zoom = Math.Max(MinZoom, Math.Min(MaxZoom, Math.Min(1.0f * map.Width / size1.Width, 1.0f * map.Height / size1.Height)));
 
                 //**添加命令
                 if (recordView) mapOption.AddCommand("Map", mapOption0, mapOption);
@@ -104,8 +104,8 @@ namespace Hydro.MapUI
                         objList_Selected.Add(link0);
                     }
                 }
-                Form_Magnifier Magnifier = new Form_Magnifier(objList_Selected);
-                Magnifier.ShowDialog();
+                using (Form_Magnifier Magnifier = new Form_Magnifier(objList_Selected))
+                    Magnifier.ShowDialog();
             }
             else if (Control.ModifierKeys == Keys.None && (e.Button == MouseButtons.Middle || e.Button == MouseButtons.XButton2))
             {
@@ -215,14 +215,14 @@ namespace Hydro.MapUI
             {
                 _isDrawingPolygon = false;
                 // Fewer than three points do not make an area, so nothing is selected, but the
-                // polygon mode still ends. Hits are added to the current selection without
-                // clearing it.
+                // polygon mode still ends. Hits not yet selected are added to the current
+                // selection without clearing it.
                 if (polygonPoints.Count >= 3)
                 {
                     _Nodes.ForEach(n0 =>
                     {
                         NodeViewModel n = n0 as NodeViewModel;
-                        if (IsPointInPolygon(WorldPointToMapPoint(n), polygonPoints))
+                        if (IsPointInPolygon(WorldPointToMapPoint(n), polygonPoints) && !selectedObjs.Contains(n))
                         {
                             selectedObjs.Add(n);
                             n.Selected = true;
@@ -231,7 +231,7 @@ namespace Hydro.MapUI
                     _Links.ForEach(n0 =>
                     {
                         LinkViewModel n = n0 as LinkViewModel;
-                        if (IsPointInPolygon(WorldPointToMapPoint(n.Position, n.Elev), polygonPoints))
+                        if (IsPointInPolygon(WorldPointToMapPoint(n.Position, n.Elev), polygonPoints) && !selectedObjs.Contains(n))
                         {
                             selectedObjs.Add(n);
                             n.Selected = true;

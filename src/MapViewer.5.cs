@@ -344,9 +344,9 @@ namespace Hydro.MapUI
 
                     List<IBaseViewModel> nodes = selectObjs.FindAll(o => o.isNode());
 
-                    // The angle comes from the text box in degrees. float.Parse throws on empty or
-                    // non-numeric text, using the current culture.
-                    float angle = float.Parse(this.toolStripTextBox_水平旋转角度.Text.ToString());
+                    // The angle comes from the text box in degrees, using the current culture.
+                    // Empty or non-numeric text rotates nothing.
+                    if (!float.TryParse(this.toolStripTextBox_水平旋转角度.Text.ToString(), out float angle)) return;
                     List<PointF> rotatedPoints = GetRotatedPoints(nodes.Select(n => n.Position).ToList(), CenterNode.Position, angle);
 
                     // Old positions are captured for the undo command. Taking them after rotating
@@ -466,7 +466,7 @@ namespace Hydro.MapUI
                 ToolStripMenuItem clickItem = sender as ToolStripMenuItem;
                 float scale;
                 // The two fixed menu items scale by 0.5 and 2. Any other item reads the factor
-                // from the text box, which throws on text that cannot be parsed.
+                // from the text box; text that cannot be parsed scales nothing.
                 switch (clickItem.Text)
                 {
                     case "缩小2倍":
@@ -476,7 +476,7 @@ namespace Hydro.MapUI
                         scale = 2;
                         break;
                     default:
-                        scale = float.Parse(this.toolStripTextBox_缩放比例.Text.ToString());
+                        if (!float.TryParse(this.toolStripTextBox_缩放比例.Text.ToString(), out scale)) return;
                         break;
                 }
 
@@ -545,8 +545,8 @@ namespace Hydro.MapUI
                                 "M6"
                             }
             });
-            // FirstOrDefault returns null when there are no reservoirs, and reading Head from it
-            // then throws.
+            // Without a reservoir there is no standard pressure, and the user is told so.
+            if (!_Network.reservoirs.Any()) { System.Windows.Forms.MessageBox.Show("请先添加水库"); return; }
             var standardPressure = _Network.reservoirs.FirstOrDefault().Head;//取得进水的压力值作为标准压力
             // The 4 and the meter list M0 to M6 are passed through as they are to
             // WaterDistribution.

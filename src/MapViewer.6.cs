@@ -182,13 +182,14 @@ namespace Hydro.MapUI
                 var nodeModels = new NodeViewModel[] { currentLink.StartNode, currentLink.EndNode };
                 foreach (var node in nodeModels)
                 {
-                    // For downstream tracing, the start node is never reached through a link with
-                    // zero or positive flow, so the walk only moves with the flow. Zero-flow links
-                    // therefore count only toward their end node.
-                    if (direction == 1 && currentLink.EN_FLOW >= 0 && node == currentLink.StartNode) continue;
-                    // The mirror rule for upstream tracing: with zero or negative flow, the end
-                    // node is skipped.
-                    if (direction == -1 && currentLink.EN_FLOW <= 0 && node == currentLink.EndNode) continue;
+                    // For downstream tracing, the end the flow comes from is never reached: the
+                    // start node with zero or positive flow, the end node with negative flow, so
+                    // the walk only moves with the flow. Zero-flow links therefore count only
+                    // toward their end node.
+                    if (direction == 1 && node == (currentLink.EN_FLOW < 0 ? currentLink.EndNode : currentLink.StartNode)) continue;
+                    // The mirror rule for upstream tracing: the end the flow goes to is skipped,
+                    // the end node with zero or positive flow, the start node with negative flow.
+                    if (direction == -1 && node == (currentLink.EN_FLOW < 0 ? currentLink.StartNode : currentLink.EndNode)) continue;
                     if (node is null) { continue; }
                     if (!visitedNodes.Contains(node))
                     {
@@ -481,14 +482,14 @@ END
         public void buttonUndo_Click(object sender, EventArgs e)
         {
             SetMapInvalidate();
-            GlobalObject.PropertyForm.propertyGrid.Refresh();
             MapObjectExtensions.Undo();
+            GlobalObject.PropertyForm.propertyGrid.Refresh();
         }
         public void buttonRedo_Click(object sender, EventArgs e)
         {
             SetMapInvalidate();
-            GlobalObject.PropertyForm.propertyGrid.Refresh();
             MapObjectExtensions.Redo();
+            GlobalObject.PropertyForm.propertyGrid.Refresh();
         }
         public void toolStripButton_save_ButtonClick(object sender, EventArgs e)
         {

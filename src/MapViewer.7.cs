@@ -474,10 +474,8 @@ namespace Hydro.MapUI
                     {
                         mapobjects.ForEach(o =>
                         {
-                            // Every object must have a non-null Tags list here, unlike the null
-                            // check above. An object with null Tags would throw when a floor is
-                            // clicked.
-                            if (o.Tags.Contains(tagstring))
+                            // An object with null Tags, skipped above, is on no floor and is hidden.
+                            if (o.Tags != null && o.Tags.Contains(tagstring))
                             {
                                 o.Visible = true;
                             }

@@ -310,7 +310,6 @@ namespace Hydro.MapUI
             }
             set
             {
-                toolStripStatusLabel_rotation.Text = "Rotation：(" + Rotation.ToString("0") + "，" + RotationF.ToString("0") + ")";
                 // This folds any angle into (-180,180]. For example, 370 becomes 10, 200 becomes
                 // -160, and -190 becomes 170. IsFaceVisibleToCamera relies on this range.
                 value = value % 360;
@@ -323,6 +322,7 @@ namespace Hydro.MapUI
                     value += 360;
                 }
                 mapOption.rotation = value;
+                toolStripStatusLabel_rotation.Text = "Rotation：(" + Rotation.ToString("0") + "，" + RotationF.ToString("0") + ")";
             }
         }
         [Browsable(false)]
@@ -334,7 +334,7 @@ namespace Hydro.MapUI
             }
             set
             {
-                label_center.Text = "center：(" + MapCenter.X.ToString("0.00") + " ，" + MapCenter.Y.ToString("0.00") + "）";
+                label_center.Text = "center：(" + value.X.ToString("0.00") + " ，" + value.Y.ToString("0.00") + "）";
                 mapOption.Center = value;
             }
         }
@@ -756,7 +756,7 @@ namespace Hydro.MapUI
                 // Any existing colour of the same type is removed first, so each type has at most
                 // one entry, and this one is marked chosen.
                 _Template?.Colours?.RemoveAll(cl => cl.Type == ct);
-                _Template.Colours.Add(value);
+                _Template?.Colours?.Add(value);
                 mapOption.ColourNode = ct;
             }
             // Only a colour that is both chosen and matches mapOption.ColourNode is returned.
@@ -774,7 +774,7 @@ namespace Hydro.MapUI
                 ColourType ct = value.Type;
                 value.isChoosed = true;
                 _Template?.Colours?.RemoveAll(cl => cl.Type == ct);
-                _Template.Colours.Add(value);
+                _Template?.Colours?.Add(value);
                 mapOption.ColourLink = ct;
             }
             private get { return _Template?.Colours?.FirstOrDefault(cl => cl.isChoosed && cl.Type == mapOption.ColourLink); }

@@ -30,8 +30,11 @@ namespace Hydro.MapUI
             prompt.Controls.Add(textBox);
             prompt.Controls.Add(textLabel);
             prompt.Controls.Add(okButton);
-            prompt.ShowDialog();
-            return textBox.Text;
+            using (prompt)
+            {
+                prompt.ShowDialog();
+                return textBox.Text;
+            }
         }
     }
 }

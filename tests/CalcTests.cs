@@ -96,6 +96,12 @@ namespace Hydro.MapUI.Tests
         [Fact]
         public void ResultsColourTheMapShowFlowAndTurnReversedLinks()
         {
+            using (var empty = new TestHost(false))
+            {
+                // before a network is open, a colour only sets what is coloured by
+                empty.Map.NodeColour = new Colour(ColourType.pressure);
+                empty.Map.LinkColour = new Colour(ColourType.flow);
+            }
             using (var host = new TestHost())
             {
                 host.Link("P10").Status = ObjectEnum.StatusType.CLOSED;
@@ -140,6 +146,14 @@ namespace Hydro.MapUI.Tests
                 Select(host, N(host, "J3"));
                 host.Click("下游连通性ToolStripMenuItem");
                 Assert.Equal("J3,J4,M2,M3,M4,M5,M6,P10,P11,P3,P6,P7,P8,P9,T0", Selected(host)); // J3 was selected
+                // P3 drawn against its flow (J4 to J3) leads down to J4 just the same, not up to P2
+                var p3 = host.Link("P3");
+                (p3.StartNode, p3.EndNode) = (p3.EndNode, p3.StartNode);
+                Calc(host);
+                Assert.True(p3.EN_FLOW < 0);
+                Select(host, N(host, "J3"));
+                host.Click("下游连通性ToolStripMenuItem");
+                Assert.Equal("J3,J4,M2,M3,M4,M5,M6,P10,P11,P3,P6,P7,P8,P9,T0", Selected(host));
 
                 string all = Ids(host.Net.MapObjects);
                 host.Net.AddPipe(host.Net.AddJunction(new PointF(50, 50), 0), host.Net.AddJunction(new PointF(60, 50), 0));
@@ -193,6 +207,9 @@ namespace Hydro.MapUI.Tests
                 Assert.True(new[] { "M4", "M5", "M6" }.All(id => N(host, id).Demand == 0.48f));
                 var m0 = N(host, "M0");
                 AssertRel(0.72 * Math.Sqrt(m0.EN_PRESSURE / 30), m0.Demand, 0.005);
+                // with no reservoir there is no standard pressure: the user is told so
+                host.Net.Remove(new List<IBaseViewModel> { N(host, "R0") });
+                Assert.Equal(new[] { "请先添加水库" }, Answer(() => host.Click("btn_水量初分配")));
             }
         }
 
@@ -281,9 +298,17 @@ namespace Hydro.MapUI.Tests
             string config = GlobalPath.configPath;
             using (var host = new TestHost())
             {
+                var flow = new Colour(ColourType.flow, new List<ColourItem> { new ColourItem() }) { isChoosed = true };
+                host.Template.Colours.Add(flow);
                 var f = OpenColourForm(host);
                 try
                 {
+                    // pressure, shown first, has no scheme: another type's scheme keeps its items,
+                    // and the item, use and apply buttons leave everything as it is
+                    foreach (var button in new[] { "simpleButton2", "simpleButton6", "btn_useColour", "btn_apply", "btn_defaultSettings" })
+                        Press(f, button);
+                    Assert.True(flow.Items.Count == 1 && flow.isChoosed && f.Visible);
+
                     Answer(() => Press(f, "simpleButton9"));
                     var scheme = (Colour)Part<ComboBox>(f, "comboBox1").SelectedItem;
                     Assert.Equal("pressure_1", scheme.Name);
@@ -293,6 +318,12 @@ namespace Hydro.MapUI.Tests
                     Press(f, "复制CToolStripMenuItem");
                     Press(f, "粘贴PToolStripMenuItem");
                     Assert.Equal(2, list.Items.Count);
+                    // undo goes back to just before the paste, keeping the scheme and its added item
+                    Press(f, "撤消UToolStripMenuItem");
+                    Assert.Equal(1, list.Items.Count);
+                    Press(f, "重复RToolStripMenuItem");
+                    scheme = (Colour)Part<ComboBox>(f, "comboBox1").SelectedItem;
+                    Assert.Equal(2, scheme.Items.Count);
 
                     list.SelectedIndex = 0;
                     Press(f, "simpleButton3");
@@ -313,6 +344,12 @@ namespace Hydro.MapUI.Tests
                     Assert.True(scheme.Items.Count == 0 && list.Items.Count == 0);
 
                     Press(f, "simpleButton2");
+                    // the item list follows the scheme picked or left after a delete
+                    Answer(() => Press(f, "simpleButton9"));
+                    Part<ComboBox>(f, "comboBox1").SelectedIndex = 1;
+                    Assert.Equal(0, list.Items.Count);
+                    Answer(() => Press(f, "simpleButton10"));
+                    Assert.Equal(1, list.Items.Count);
                     Press(f, "btn_useColour");
                     Assert.Equal(new[] { scheme }, host.Template.Colours.Where(c => c.isChoosed));
                     GlobalPath.configPath = host.Folder + Path.DirectorySeparatorChar;

@@ -60,6 +60,12 @@ namespace Hydro.MapUI.Tests
                 Assert.True(Sel() == "" && !N("R0").Selected);
                 Drag(-2, 2, 12, -2);
                 Assert.Equal("J0 P0 R0", Sel());
+                // a Shift-click polygon over the same three adds none of them twice
+                TestHost.Hold(Keys.Shift, true);
+                try { foreach (var (x, y) in new[] { (-3f, 3f), (13f, 3f), (5f, -6f) }) Click(x, y); }
+                finally { TestHost.Hold(Keys.Shift, false); }
+                Click(5, -6);
+                Assert.Equal("J0 P0 R0", Sel());
                 Hover(20, -4);
                 Assert.True(N("T0").Hovered);
                 Hover(5, -8);
@@ -225,6 +231,12 @@ namespace Hydro.MapUI.Tests
                 h.Click("缩放ToolStripMenuItem");
                 Assert.Equal("40 -12 36;-20 0 0", P("T0", "R0"));
                 Undo();
+                // an angle or factor that is no number turns and scales nothing
+                ((ToolStripTextBox)h.Get("toolStripTextBox_水平旋转角度")).Text = "";
+                h.Click("水平旋转ToolStripMenuItem");
+                ((ToolStripTextBox)h.Get("toolStripTextBox_缩放比例")).Text = "x";
+                h.Click("缩放ToolStripMenuItem");
+                Assert.Equal("20 -4 12;0 0 0", P("T0", "R0"));
 
                 // dragging a selected node moves the whole selection
                 Drag(-2, 2, 12, -2);

@@ -169,6 +169,7 @@ namespace Hydro.MapUI.Tests
                 host.Click("刷新楼层ToolStripMenuItem");
                 var floors = ((ToolStripMenuItem)host.Get("ToolStripMenuItem_Floor")).DropDownItems;
                 Assert.Equal(new[] { "1楼", "2楼", "3楼" }, floors.Cast<ToolStripItem>().Select(i => i.Text));
+                host.Node<NodeViewModel>("M0").Tags = null; // an object without tags is on no floor
                 floors[1].PerformClick();
                 Assert.Equal(new[] { "J3", "M2", "M3", "P2", "P6", "P7" }, host.Net.MapObjects.Where(o => o.Visible).Select(o => o.ID));
 

@@ -127,6 +127,20 @@ namespace Hydro.MapUI.Tests
             };
         }
 
+        /// <summary>
+        /// Control.ModifierKeys reads Mono's X11 keyboard state table; setting its Ctrl or Shift
+        /// entry stands in for holding that key down.
+        /// </summary>
+        public static void Hold(Keys modifier, bool down)
+        {
+            var keyboard = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11")
+                .GetField("Keyboard", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            var table = (byte[])keyboard.FieldType.GetField("key_state_table", BindingFlags.Instance | BindingFlags.NonPublic)
+                .GetValue(keyboard.GetValue(null));
+            table[modifier == Keys.Shift ? 0x10 : 0x11] = (byte)(down ? 0x80 : 0);   // VK_SHIFT, VK_CONTROL
+            Assert.Equal(down ? modifier : Keys.None, Control.ModifierKeys);
+        }
+
         public void Dispose()
         {
             Form.Close();

@@ -304,19 +304,26 @@ namespace Hydro.MapUI.Tests
                 host.Map.zoom = 10;
                 host.Map.MapCenter = new PointF(0, 0);
                 int x0 = map.Width / 2, y0 = map.Height / 2;
-                // a box 20 m wide and 5 m high, from (0,0) to (20,5) on the map
-                HoldCtrl(true);
-                try
+                void CtrlBox(int dx, int dy)
                 {
-                    Mouse(host, "mapMouseMove", MouseButtons.None, x0, y0);
-                    Mouse(host, "mapMouseDown", MouseButtons.Middle, x0, y0);
-                    Mouse(host, "mapMouseMove", MouseButtons.Middle, x0 + 200, y0 - 50);
-                    Mouse(host, "mapMouseUp", MouseButtons.Middle, x0 + 200, y0 - 50);
+                    HoldCtrl(true);
+                    try
+                    {
+                        Mouse(host, "mapMouseMove", MouseButtons.None, x0, y0);
+                        Mouse(host, "mapMouseDown", MouseButtons.Middle, x0, y0);
+                        Mouse(host, "mapMouseMove", MouseButtons.Middle, x0 + dx, y0 + dy);
+                        Mouse(host, "mapMouseUp", MouseButtons.Middle, x0 + dx, y0 + dy);
+                    }
+                    finally { HoldCtrl(false); }
                 }
-                finally { HoldCtrl(false); }
+                // a box 20 m wide and 5 m high, from (0,0) to (20,5) on the map
+                CtrlBox(200, -50);
                 Assert.Equal(10, host.Map.MapCenter.X, 3);
                 Assert.Equal(Math.Min(map.Width / 20f, map.Height / 5f), host.Map.zoom);
                 Assert.True(20 * host.Map.zoom <= map.Width && 5 * host.Map.zoom <= map.Height);
+                // a click without a drag is an empty box: the zoom stops at its limit
+                CtrlBox(0, 0);
+                Assert.Equal(10000f, host.Map.zoom);
             }
         }
 
@@ -384,18 +391,6 @@ namespace Hydro.MapUI.Tests
             return DialogResult.OK;
         }
 
-        /// <summary>
-        /// Control.ModifierKeys reads Mono's X11 keyboard state table; setting its Ctrl entry
-        /// stands in for holding Ctrl down.
-        /// </summary>
-        static void HoldCtrl(bool down)
-        {
-            var keyboard = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11")
-                .GetField("Keyboard", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-            var table = (byte[])keyboard.FieldType.GetField("key_state_table", BindingFlags.Instance | BindingFlags.NonPublic)
-                .GetValue(keyboard.GetValue(null));
-            table[0x11] = (byte)(down ? 0x80 : 0);   // VK_CONTROL
-            Assert.Equal(down ? Keys.Control : Keys.None, Control.ModifierKeys);
-        }
+        static void HoldCtrl(bool down) { TestHost.Hold(Keys.Control, down); }
     }
 }
