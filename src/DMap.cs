@@ -91,38 +91,39 @@ namespace Hydro.MapUI
 
             }
 
-            Graphics g = Graphics.FromImage(buffer);
-            g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            g.Clear(Color.Transparent);
-            // Order matters: move the origin to the panel centre, scale with Y negated so map Y
-            // grows upward, then shift by the map centre. A point equal to Center lands in the
-            // middle of the panel; with zoom 2, a point 10 units right of Center lands 20 pixels
-            // right of the middle.
-            g.TranslateTransform(Width / 2, Height / 2);
-            g.ScaleTransform(mapOption.zoom, -mapOption.zoom);//坐标平面转成正向的
-            g.TranslateTransform(-mapOption.Center.X, -mapOption.Center.Y);
+            using (Graphics g = Graphics.FromImage(buffer))
+            {
+                g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+                g.Clear(Color.Transparent);
+                // Order matters: move the origin to the panel centre, scale with Y negated so map Y
+                // grows upward, then shift by the map centre. A point equal to Center lands in the
+                // middle of the panel; with zoom 2, a point 10 units right of Center lands 20 pixels
+                // right of the middle.
+                g.TranslateTransform(Width / 2, Height / 2);
+                g.ScaleTransform(mapOption.zoom, -mapOption.zoom);//坐标平面转成正向的
+                g.TranslateTransform(-mapOption.Center.X, -mapOption.Center.Y);
 
-            Status = DrawingStatus.drawingPic;
+                Status = DrawingStatus.drawingPic;
 
-            // Layers are drawn back to front, so the background goes first and the auxiliary
-            // overlay last. Status records the current layer, so a failing delegate leaves Status
-            // at that stage.
-            DrawBackGroundPic(g, _Template);
+                // Layers are drawn back to front, so the background goes first and the auxiliary
+                // overlay last. Status records the current layer, so a failing delegate leaves Status
+                // at that stage.
+                DrawBackGroundPic(g, _Template);
 
-            Status = DrawingStatus.drawingNet;
-            DrawNet(g ,_Template);
+                Status = DrawingStatus.drawingNet;
+                DrawNet(g ,_Template);
 
-            Status = DrawingStatus.drawingNetNew;
-            // The proposed network is drawn only when a new template with a network exists.
-            if (this._newTemplate?.network != null) DrawNetNew(g, _newTemplate);
-            Status = DrawingStatus.drawingOthers;
-            DrawAuxiliary(g, null);
+                Status = DrawingStatus.drawingNetNew;
+                // The proposed network is drawn only when a new template with a network exists.
+                if (this._newTemplate?.network != null) DrawNetNew(g, _newTemplate);
+                Status = DrawingStatus.drawingOthers;
+                DrawAuxiliary(g, null);
 
             
-            // The finished bitmap is copied in one call, so the panel never shows a half-drawn
-            // frame.
-            e.Graphics.DrawImage(buffer, 0, 0);
-            g.Dispose();
+                // The finished bitmap is copied in one call, so the panel never shows a half-drawn
+                // frame.
+                e.Graphics.DrawImage(buffer, 0, 0);
+            }
             Status = DrawingStatus.Ready;
         }
 
@@ -161,6 +162,7 @@ namespace Hydro.MapUI
             {
                 components.Dispose();
             }
+            if (disposing) buffer?.Dispose();
             base.Dispose(disposing);
         }
 

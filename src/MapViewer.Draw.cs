@@ -104,6 +104,8 @@ namespace Hydro.MapUI
                     var starty = mappoint.Y - stringSize.Height / 2;
                     var startPoint = new PointF(startx, starty);
                     bufferG.DrawString(item.Name, font, myBrush, startPoint);
+                    font.Dispose();
+                    myBrush.Dispose();
                     bufferG.Restore(state);
 
                 }
@@ -218,7 +220,7 @@ namespace Hydro.MapUI
 
 
                                 RectangleF[] namePlate = new RectangleF[] { new RectangleF(Point.X - 10 * multiply, Point.Y - 8 * multiply, 20 * multiply, 16 * multiply) };
-                                bufferG.FillRectangles(new SolidBrush(Color.White), namePlate);
+                                using (var white = new SolidBrush(Color.White)) bufferG.FillRectangles(white, namePlate);
                                 var state = bufferG.Save();
                                 bufferG.ScaleTransform(1 / Zoom.X, 1 / Zoom.Y);
                                 var ind = repeater.GetIndex(i);
@@ -232,6 +234,7 @@ namespace Hydro.MapUI
                                 var starty = mappoint.Y - stringSize.Height / 2;
                                 var startPoint = new PointF(startx, starty);
                                 bufferG.DrawString(text, myFont, item.Selected ? 活动Pen.Brush : pen2.Brush, startPoint);
+                                myFont.Dispose();
                                 bufferG.Restore(state);
 
                                 // The plate starts at 20 × multiply wide and is widened to the
@@ -315,6 +318,7 @@ namespace Hydro.MapUI
 
             // 活动Pen is replaced by a thin green pen for nodes. When NodeColour is set, its colour
             // is overwritten per node, so selected nodes take the colour of the current node.
+            活动Pen.Dispose();
             活动Pen = new Pen(Color.Green, 1 * multiply);
             var junction_Pen = 活动Pen.Brush;
             SolidBrush solidBrushWhite = new SolidBrush(Color.White);
@@ -440,10 +444,10 @@ namespace Hydro.MapUI
             {
                 Brush distriBrush = Pen3D.Brush;
 
-                // Junctions are taken whatever their pressure; meters only with a real pressure.
-                // The default float comparer sorts NaN before every number, so one junction with
-                // NaN pressure is picked first. The check below then skips the marker entirely.
-                var 最低压力Node = nodes.Where(n => n is JunctionViewModel || (n is MeterViewModel && !float.IsNaN(n.EN_PRESSURE))).OrderBy(n => n.EN_PRESSURE).FirstOrDefault();
+                // Junctions and meters are taken only with a real pressure: the default float
+                // comparer sorts NaN before every number, so a node without a result would be
+                // picked first. With no result at all, the check below skips the marker.
+                var 最低压力Node = nodes.Where(n => (n is JunctionViewModel || n is MeterViewModel) && !float.IsNaN(n.EN_PRESSURE)).OrderBy(n => n.EN_PRESSURE).FirstOrDefault();
                 if (最低压力Node != null && !float.IsNaN(最低压力Node.EN_PRESSURE))
                 {
                     var pen = Pen3D;
@@ -486,8 +490,12 @@ namespace Hydro.MapUI
                 }
             }
 
-
-
+            管线Pen.Dispose();
+            活动Pen.Dispose();
+            活动Pen红色.Dispose();
+            阀门Pen.Dispose();
+            Selected.Dispose();
+            solidBrushWhite.Dispose();
         }
 
 
