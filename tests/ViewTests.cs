@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Hydro.MapView;
 using Xunit;
@@ -306,7 +305,7 @@ namespace Hydro.MapUI.Tests
                 int x0 = map.Width / 2, y0 = map.Height / 2;
                 void CtrlBox(int dx, int dy)
                 {
-                    HoldCtrl(true);
+                    TestHost.Hold(Keys.Control, true);
                     try
                     {
                         Mouse(host, "mapMouseMove", MouseButtons.None, x0, y0);
@@ -314,7 +313,7 @@ namespace Hydro.MapUI.Tests
                         Mouse(host, "mapMouseMove", MouseButtons.Middle, x0 + dx, y0 + dy);
                         Mouse(host, "mapMouseUp", MouseButtons.Middle, x0 + dx, y0 + dy);
                     }
-                    finally { HoldCtrl(false); }
+                    finally { TestHost.Hold(Keys.Control, false); }
                 }
                 // a box 20 m wide and 5 m high, from (0,0) to (20,5) on the map
                 CtrlBox(200, -50);
@@ -390,7 +389,5 @@ namespace Hydro.MapUI.Tests
             dialog.Controls.OfType<TextBox>().Single().Text = text;
             return DialogResult.OK;
         }
-
-        static void HoldCtrl(bool down) { TestHost.Hold(Keys.Control, down); }
     }
 }
