@@ -14,27 +14,27 @@ namespace Hydro.MapUI
         
         /// <summary>
         /// Gray is returned when no range contains the value. The first matching item wins, so
-        /// overlapping ranges resolve by list order. The cast assumes the node is a NodeCalcModel.
-        /// Types other than pressure, head and demand test the value 0.
+        /// overlapping ranges resolve by list order. Types other than pressure, head and demand
+        /// test the value 0.
         /// </summary>
         public static System.Drawing.Color getNodeColor(Colour colour, NodeViewModel node) {
-            double num = 0;
+            double value = 0;
             System.Drawing.Color re = System.Drawing.Color.Gray;
             switch (colour.Type)
             {
                 case ColourType.pressure:
-                    num = ((NodeCalcModel)node).EN_PRESSURE;
+                    value = node.EN_PRESSURE;
                     break;
                 case ColourType.head:
-                    num = ((NodeCalcModel)node).EN_HEAD;
+                    value = node.EN_HEAD;
                     break;
                 case ColourType.demand:
-                    num = ((NodeCalcModel)node).EN_DEMAND;
+                    value = node.EN_DEMAND;
                     break;
                 default: break;
             }
             for (int i = 0 ; i < colour.Items.Count; i++) {
-                if (colour.Items[i].DRange.IsInside(num)) {
+                if (colour.Items[i].DRange.IsInside(value)) {
                     re = colour.Items[i].value;  
                     break;
                 }
@@ -43,25 +43,25 @@ namespace Hydro.MapUI
         }
 
         /// <summary>
-        /// Same rules as getNodeColor, for flow and velocity on a LinkCalcModel.
+        /// Same rules as getNodeColor, for flow and velocity.
         /// </summary>
         public static System.Drawing.Color getLinkColor(Colour colour, LinkViewModel link)
         {
-            double num = 0;
+            double value = 0;
             System.Drawing.Color re = System.Drawing.Color.Gray;
             switch (colour.Type)
             {
                 case ColourType.flow:
-                    num = ((LinkCalcModel)link).EN_FLOW;
+                    value = link.EN_FLOW;
                     break;
                 case ColourType.velocity:
-                    num = ((LinkCalcModel)link).EN_VELOCITY;
+                    value = link.EN_VELOCITY;
                     break;
                 default: break;
             }
             for (int i = 0; i < colour.Items.Count; i++)
             {
-                if (colour.Items[i].DRange.IsInside(num))
+                if (colour.Items[i].DRange.IsInside(value))
                 {
                     re = colour.Items[i].value;
                     break;

@@ -535,7 +535,7 @@ namespace Hydro.MapUI
         /// Editing overlays are drawn on top of the map. Each mode flag adds its own preview;
         /// several can be active at once.
         /// </summary>
-        private void DrawH(Graphics bufferG, Template template)
+        private void DrawAuxiliary(Graphics bufferG, Template template)
         {
             var areaMultiply = 2f / zoom;
             if (_isDragging)

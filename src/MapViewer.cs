@@ -71,10 +71,10 @@ namespace Hydro.MapUI
             cb_Node_Colour.SelectedIndex = 0;
             cb_Link_Colour.SelectedIndex = 0;
 
-            // The draw and mouse delegates are passed in a fixed order: draw, draw, background, H,
-            // then down, move, up and wheel. Map.Init expects each slot in its place.
+            // The draw and mouse delegates are passed in a fixed order: draw, draw, background,
+            // auxiliary, then down, move, up and wheel. Map.Init expects each slot in its place.
             map.Init(TC,
-                new DrawDelegate[] { Draw, Draw, DrawBackGroud, DrawH },
+                new DrawDelegate[] { Draw, Draw, DrawBackGroud, DrawAuxiliary },
                 new MouseDelegate[] { mapMouseDown, mapMouseMove, mapMouseUp, mapMouseWheel });
 
             //视角立方体，每个面为一个区域
@@ -132,7 +132,7 @@ namespace Hydro.MapUI
             }
 
             CubeView.Init(cubeContainer,
-                new DrawDelegate[] { Draw, Draw, DrawBackGroud, DrawH },
+                new DrawDelegate[] { Draw, Draw, DrawBackGroud, DrawAuxiliary },
                 new MouseDelegate[] { CubeViewMouseDown, CubeViewMouseMove, CubeViewMouseUp, mapMouseWheel });
         }
 
@@ -390,8 +390,8 @@ namespace Hydro.MapUI
 
             // Zoom.Y is -zoom, so screen Y runs opposite to map Y. With zoom 2, center (10,10) and
             // a 400x300 control, the map point (12,11) lands at (404,148).
-            float screenX = ((float)mapPos.X - (float)MapCenter.X) * Zoom.X + mapMidWidth + Z(z).X;
-            float screenY = ((float)mapPos.Y - (float)MapCenter.Y) * Zoom.Y + mapMidHeight + Z(z).Y; ;
+            float screenX = (mapPos.X - MapCenter.X) * Zoom.X + mapMidWidth + Z(z).X;
+            float screenY = (mapPos.Y - MapCenter.Y) * Zoom.Y + mapMidHeight + Z(z).Y;
 
             return new PointF(screenX, screenY);
         }
@@ -425,7 +425,7 @@ namespace Hydro.MapUI
             float myh = (float)Math.Sin(f俯视角度);
             float myc = (float)Math.Cos(f俯视角度);
 
-            float 下X = (float)(p.X);
+            float 下X = p.X;
             // Y is compressed by sin of the tilt, and elevation is added times its cos. At 90
             // degrees this is a plain top view where z has no effect. At 0 degrees only z sets the
             // height on screen.
@@ -559,7 +559,6 @@ namespace Hydro.MapUI
         private PointF3D GetLGWorldPoint(PointF3D position3D, PointF p2)
         {
             double f俯视角度 = 俯视弧度;
-            float myh = (float)Math.Sin(f俯视角度);
             float myc = (float)Math.Cos(f俯视角度);
 
             PointF p1 = WorldPointToMapPoint(position3D);
