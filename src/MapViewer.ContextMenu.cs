@@ -36,13 +36,8 @@ namespace Hydro.MapUI
             // same delta, so the pasted shape is kept and its start point lands on the target.
             PointF3D minPoint = network1.StartPoint.Position3D;//最小的点作为基准点
 
-            var p = PointToScreen(new Point(0, 0));
-            int x = Cursor.Position.X - p.X;
-            int y = Cursor.Position.Y - p.Y;
-            var m = new Point(x, y);
             network1.BuildRelation();
 
-            var mousePosition = this._MousePosition;
             // When the paste is over a hovered node, the start point is placed on that node and
             // the hovered node is passed to Add, which joins the two. Otherwise the pasted parts
             // land at the mouse position.
@@ -325,14 +320,12 @@ namespace Hydro.MapUI
         private void label_file_DoubleClick(object sender, EventArgs e)
         {
             if (_filePath == null) return;
-            FileInfo file = new FileInfo(_filePath);
             // Opens Explorer with the model file selected.
             System.Diagnostics.Process.Start("explorer.exe", "/select,\"" + _filePath + "\"");
         }
         private void label_file_Click(object sender, EventArgs e)
         {
             if (_filePath == null) return;
-            FileInfo file = new FileInfo(_filePath);
             System.Diagnostics.Process.Start("explorer.exe", "/select,\"" + _filePath + "\"");
         }
         #endregion
@@ -542,10 +535,10 @@ namespace Hydro.MapUI
             // gray-to-red scale.
             ColourType type = cb_Node_Colour.SelectedItem == null ? ColourType.pressure : (ColourType)cb_Node_Colour.SelectedItem;
             double[] MinMax = _Template.network.getMinMax(type);
-            Colour linkcolor = new Colour(type, null, type.ToString());
+            Colour nodecolor = new Colour(type, null, type.ToString());
             var items = Colour.GetColourItems((float)MinMax[0], (float)MinMax[1], 5, Color.Gray, Color.Red);
-            linkcolor.Items = items;
-            NodeColour = linkcolor;
+            nodecolor.Items = items;
+            NodeColour = nodecolor;
             SetMapInvalidate();
         }
 

@@ -27,13 +27,13 @@ namespace Hydro.MapUI
             // vertical map value becomes the height.
             if(RotationF!=0)
             {
-                p = MapPointToWorldPoint(ScreenToMap(new PointF((float)e.X, (float)e.Y), z), z);
+                p = MapPointToWorldPoint(ScreenToMap(new PointF(e.X, e.Y), z), z);
 
                 
             }
             else
             {
-                PointF vp = ScreenToVMap(new PointF((float)e.X, (float)e.Y), 0);
+                PointF vp = ScreenToVMap(new PointF(e.X, e.Y), 0);
                 z = vp.Y;
                 // In front view the horizontal coordinate becomes p.X and p.Y is set to 0, because
                 // the depth cannot be read from the screen.
@@ -47,12 +47,12 @@ namespace Hydro.MapUI
             z=j.Elev;
             if (RotationF != 0)
             {
-                p = MapPointToWorldPoint(ScreenToMap(new PointF((float)e.X, (float)e.Y), j.Elev), j.Elev);
+                p = MapPointToWorldPoint(ScreenToMap(new PointF(e.X, e.Y), j.Elev), j.Elev);
 
             }
             else
             {
-                PointF vp = ScreenToVMap(new PointF((float)e.X, (float)e.Y), 0);
+                PointF vp = ScreenToVMap(new PointF(e.X, e.Y), 0);
                 z = vp.Y;
                 // In front view the node's own plan position is kept, and only the height comes
                 // from the pointer.
@@ -69,8 +69,6 @@ namespace Hydro.MapUI
 
         {
             float minDist = float.MaxValue;
-            int minIndex = -1;
-            bool isNode = true;
             IBaseViewModel _ResultObj = null;
 
             for (int i = 0; i < _Nodes.Count; i++)
@@ -85,7 +83,6 @@ namespace Hydro.MapUI
                 if (dist < minDist && dist <= DistLimit)
                 {
                     minDist = dist;
-                    minIndex = i;
                     _ResultObj = j;
 
                 }
@@ -108,8 +105,6 @@ namespace Hydro.MapUI
                 if (dist < minDist && dist <= DistLimit)
                 {
                     minDist = dist;
-                    minIndex = i;
-                    isNode = false;
                     _ResultObj = l;
 
                 }
@@ -128,9 +123,6 @@ namespace Hydro.MapUI
 
         {
             float minDist = float.MaxValue;
-            int minIndex = -1;
-            
-            IBaseViewModel _ResultObj = null;
             List<IBaseViewModel> _ResultObjs = new List<IBaseViewModel>();
 
             for (int i = 0; i < _Nodes.Count; i++)
@@ -184,7 +176,6 @@ namespace Hydro.MapUI
             // The view state is copied before it changes so that AddCommand gets both the old and
             // the new view as one step.
             mapOption0 = mapOption.Copy();
-            float previousZoom = zoom;
             // Each wheel notch (Delta 120) scales zoom by 2^(1/10), about 1.072, so ten notches
             // double or halve it. Positive Delta zooms in, negative zooms out.
             zoom *= (float)Math.Pow(2, (e.Delta / 120.0) / 10.0);
@@ -245,18 +236,13 @@ namespace Hydro.MapUI
                 mousePosition = _MousePosition;
 
                 
-                bool 下ringgrid= RotaStartPos.Y >= map.Height / 2;
-
-                
                 // Dragging across the full map width adds 450 degrees of rotation (180 * 2.5).
-                // With Alt held the horizontal drag is ignored, so only the tilt changes. Both
-                // branches of the 下ringgrid factor are 1, so the half where the drag starts has no
-                // effect.
-                if (ModifierKeys != Keys.Alt) Rotation = Rotation0 + ((float)e.X - RotaStartPos.X) * 180 * 2.5 / map.Width * (下ringgrid ? 1 : 1);
+                // With Alt held the horizontal drag is ignored, so only the tilt changes.
+                if (ModifierKeys != Keys.Alt) Rotation = Rotation0 + (e.X - RotaStartPos.X) * 180 * 2.5 / map.Width;
                 // Dragging the full map height changes the tilt by 450 degrees before it is
                 // clamped. With Shift held only the rotation changes. The new value is measured
                 // from the tilt saved at mouse down, not from the previous move.
-                if (ModifierKeys != Keys.Shift) RotationF=俯视角度_start + ((float)e.Y - RotaStartPos.Y) * 180 * 2.5 / map.Height; 
+                if (ModifierKeys != Keys.Shift) RotationF=俯视角度_start + (e.Y - RotaStartPos.Y) * 180 * 2.5 / map.Height; 
                   
 
                 // The tilt is kept between 0 (front view) and 90 (top view). The other code treats
@@ -316,8 +302,6 @@ namespace Hydro.MapUI
             // A press and release more than 10 pixels apart is treated as a drag, so it does not
             // change the selection.
             bool movement = Get_dist(_ClickStartPos, new PointF(e.X, e.Y)) > 10;
-            // doubleClick is worked out here and the time is stored, but no branch below reads it.
-            bool doubleClick = (DateTime.Now - _lastMouseUp).TotalMilliseconds <= doubleClick_Delay;
             _lastMouseUp = DateTime.Now;
 
             // A plain left click replaces the whole selection with the clicked object. Clicking
@@ -329,7 +313,6 @@ namespace Hydro.MapUI
 
                 PointF junctionClickedPoint = new PointF(e.X, e.Y);
                 IBaseViewModel clickedJunction = GetObj_by_ScreenPoint(junctionClickedPoint);
-                bool isNode = clickedJunction is NodeViewModel;
 
                 if (clickedJunction != null)
                 {
@@ -361,7 +344,6 @@ namespace Hydro.MapUI
 
                 PointF junctionClickedPoint = new PointF(e.X, e.Y);
                 IBaseViewModel clickedJunction = GetObj_by_ScreenPoint(junctionClickedPoint);
-                bool isNode = clickedJunction is NodeViewModel;
 
                 if (clickedJunction != null)
                 {
@@ -403,8 +385,6 @@ namespace Hydro.MapUI
 
         private void ShowProperties(IBaseViewModel obj)
         {
-            string type = "point";
-            if (obj is LinkViewModel) type = "pipe";
             GlobalObject.PropertyForm.SetObj(obj);
 
         }
@@ -439,10 +419,8 @@ namespace Hydro.MapUI
         {
             mapOption0 = mapOption.Copy();
 
-            double angle = 45;
-
             var obj = sender as ToolStripItem;
-            angle = Convert.ToDouble(obj.Text);
+            double angle = Convert.ToDouble(obj.Text);
 
 
             RotationF = angle;
@@ -647,7 +625,6 @@ namespace Hydro.MapUI
         private void 打开文件位置ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (_filePath == null) return;
-            FileInfo file = new FileInfo(_filePath);
             System.Diagnostics.Process.Start("explorer.exe", "/select,\"" + _filePath + "\"");
         }
 

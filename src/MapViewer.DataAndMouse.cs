@@ -81,13 +81,13 @@ namespace Hydro.MapUI
         public void SetData(Template template, dict<string, object> param = null, Dictionary<MapViewEnum.TemplateType, bool> viewMode = null)
         {
             this.param = param;
-            // The flag is true when the same template is set again. In that case the current view
-            // is kept instead of being re-centred or restored from the template.
-            bool flag = _Template == template;
+            // isSameTemplate is true when the same template is set again. In that case the current
+            // view is kept instead of being re-centred or restored from the template.
+            bool isSameTemplate = _Template == template;
             _Template = template;
             _ViewModel = viewMode;
             if (!LoadData()) return;
-            if (!flag)
+            if (!isSameTemplate)
             {
                 if (_Template.view == null) InitCenter();
                 else
@@ -117,13 +117,13 @@ namespace Hydro.MapUI
             float wTotal, hTotal;//X轴和Y轴上数据总长度
             foreach (NodeViewModel node in _Nodes)
             {
-                MapCenter.X += (float)node.X;
-                MapCenter.Y += (float)node.Y;
+                MapCenter.X += node.X;
+                MapCenter.Y += node.Y;
 
-                if (minX > node.X) minX = (float)node.X;
-                if (minY > node.Y) minY = (float)node.Y;
-                if (maxX < node.X) maxX = (float)node.X;
-                if (maxY < node.Y) maxY = (float)node.Y;
+                if (minX > node.X) minX = node.X;
+                if (minY > node.Y) minY = node.Y;
+                if (maxX < node.X) maxX = node.X;
+                if (maxY < node.Y) maxY = node.Y;
 
             }
             wTotal = (maxX - minX);
@@ -132,7 +132,7 @@ namespace Hydro.MapUI
             // Fits the node extent into the control. For an 800x600 map and a 400x200 extent this
             // gives min(2, 3) = 2. A single node or nodes on one line make a span of 0 and an
             // infinite ratio, which the clamps below reduce to MaxZoom.
-            zoom = Math.Min((float)map.Width / wTotal * 1f, (float)map.Height / hTotal * 1f);
+            zoom = Math.Min(map.Width / wTotal, map.Height / hTotal);
             zoom = Math.Max(zoom, MinZoom);
             zoom = Math.Min(zoom, MaxZoom);
             Rotation = 0;
@@ -348,7 +348,7 @@ namespace Hydro.MapUI
 
         void mapMouseMove(MouseEventArgs e)
         {
-            bool flag = false;
+            bool needredraw = false;
             _MousePosition = ScreenToMap(new PointF(e.X, e.Y), 0f);
             if (_isMovingObject)
             {
@@ -359,11 +359,11 @@ namespace Hydro.MapUI
                 if (!float.IsInfinity(p.X) && !float.IsInfinity(p.Y))
                     _newTemplate.OffSet = new PointF3D(p.X - oldValue.X, p.Y - oldValue.Y, 0f);
                 GlobalObject.PropertyForm.propertyGrid.Refresh();
-                flag = true;
+                needredraw = true;
             }
             else if (_isPainting)
             {
-                flag = true;
+                needredraw = true;
             }
             else if (_isPanning)
             {
@@ -373,26 +373,25 @@ namespace Hydro.MapUI
                 PointF pd = GetRotateVector(new PointF(e.X, e.Y), new PointF(_lastMouseX, _lastMouseY));
                 MapCenter = new PointF(MapCenter.X - pd.X / Zoom.X, MapCenter.Y - pd.Y / Zoom.Y);
                 label_center.Text = "center：(" + MapCenter.X.ToString("0.000") + " ，" + MapCenter.Y.ToString("0.000") + "）";
-                flag = true;
+                needredraw = true;
             }
             else if (_isDragging || _isDrawingPolygon || _isSettingBackGroundPictur)
             {
                 this.mousePosition = _MousePosition;
-                flag = true;
+                needredraw = true;
             }
             else if (_isRotating)
             {
                 this.mousePosition = _MousePosition;
-                bool aBool = RotaStartPos.Y >= map.Height / 2;
 
                 if (ModifierKeys != Keys.Alt)
-                    Rotation = Rotation0 + (e.X - RotaStartPos.X) * 180.0 * 2.5 / map.Width * (aBool ? 1 : 1);
+                    Rotation = Rotation0 + (e.X - RotaStartPos.X) * 180.0 * 2.5 / map.Width;
 
                 if (ModifierKeys != Keys.Shift)
                     RotationF = 俯视角度_start + (e.Y - RotaStartPos.Y) * 180.0 * 2.5 / map.Height;
                 if (RotationF > 90) RotationF = 90;
                 if (RotationF < 0) RotationF = 0;
-                flag = true;
+                needredraw = true;
             }
             else if (_isInsertingObject)
             {
@@ -401,7 +400,7 @@ namespace Hydro.MapUI
                 if (!float.IsInfinity(p.X) && !float.IsInfinity(p.Y))
                     _newTemplate.OffSet = new PointF3D(p.X - oldValue.X, p.Y - oldValue.Y, 0f);
                 GlobalObject.PropertyForm.propertyGrid.Refresh();
-                flag = true;
+                needredraw = true;
             }
 
             // The flag is set again only on each draw timer tick, so the hit test for hovering
@@ -419,7 +418,7 @@ namespace Hydro.MapUI
                 }
                 else
                 {
-                    flag = true;
+                    needredraw = true;
                     this.hoveredObjs.ForEach(o => o.Hovered = false);
                     this.hoveredObjs.Clear();
                     if (obj != null)
@@ -430,7 +429,7 @@ namespace Hydro.MapUI
                 }
             }
 
-            if (flag) SetMapInvalidate();
+            if (needredraw) SetMapInvalidate();
             label_mouse.Text = "X：" + e.X.ToString("0") + " Y：" + e.Y.ToString("0") + " [Map]X：" + _MousePosition.X.ToString("0.00") + " Y：" + _MousePosition.Y.ToString("0.00");
 
             _lastMouseX = e.X;

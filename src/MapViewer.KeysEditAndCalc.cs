@@ -92,7 +92,7 @@ namespace Hydro.MapUI
             {
                 selectedObjs.Clear();
                 _Nodes.ForEach(o => { ((NodeViewModel)o).Selected = true; selectedObjs.Add((IBaseViewModel)o); });
-                _Links.ForEach(o => { ((LinkViewModel)o).Selected = true; selectedObjs.Add((IBaseViewModel)o); });
+                _Links.ForEach(o => { ((LinkViewModel)o).Selected = true; selectedObjs.Add(o); });
                 SetMapInvalidate();
             }
             if (_IsEditMode && e.KeyCode == Keys.C && e.Modifiers == Keys.Control)
@@ -346,7 +346,7 @@ namespace Hydro.MapUI
 
                     // The angle comes from the text box in degrees, using the current culture.
                     // Empty or non-numeric text rotates nothing.
-                    if (!float.TryParse(this.toolStripTextBox_水平旋转角度.Text.ToString(), out float angle)) return;
+                    if (!float.TryParse(this.toolStripTextBox_水平旋转角度.Text, out float angle)) return;
                     List<PointF> rotatedPoints = GetRotatedPoints(nodes.Select(n => n.Position).ToList(), CenterNode.Position, angle);
 
                     // Old positions are captured for the undo command. Taking them after rotating
@@ -476,7 +476,7 @@ namespace Hydro.MapUI
                         scale = 2;
                         break;
                     default:
-                        if (!float.TryParse(this.toolStripTextBox_缩放比例.Text.ToString(), out scale)) return;
+                        if (!float.TryParse(this.toolStripTextBox_缩放比例.Text, out scale)) return;
                         break;
                 }
 
@@ -502,18 +502,18 @@ namespace Hydro.MapUI
         /// </summary>
         public static List<PointF3D> ScalePoints(List<PointF3D> points, PointF3D centerPoint, float scale)
         {
-            List<PointF3D> rotatedPoints = new List<PointF3D>(points.Count);
+            List<PointF3D> scaledPoints = new List<PointF3D>(points.Count);
             foreach (var point in points)
             {
                 //获取点到缩放中心的向量
-                Vector3 vectorPointToLine = new Vector3(point.X - centerPoint.X, point.Y - centerPoint.Y, point.Z - centerPoint.Z);
+                Vector3 vectorPointToCenter = new Vector3(point.X - centerPoint.X, point.Y - centerPoint.Y, point.Z - centerPoint.Z);
 
                 //按比例缩放后加上缩放中心得到新坐标
-                Vector3 scaledVector = new Vector3(vectorPointToLine.X * scale + centerPoint.X, vectorPointToLine.Y * scale + centerPoint.Y, vectorPointToLine.Z * scale + centerPoint.Z);
+                Vector3 scaledVector = new Vector3(vectorPointToCenter.X * scale + centerPoint.X, vectorPointToCenter.Y * scale + centerPoint.Y, vectorPointToCenter.Z * scale + centerPoint.Z);
 
-                rotatedPoints.Add(new PointF3D(scaledVector.X, scaledVector.Y, scaledVector.Z));
+                scaledPoints.Add(new PointF3D(scaledVector.X, scaledVector.Y, scaledVector.Z));
             }
-            return rotatedPoints;
+            return scaledPoints;
         }
         #region 计算
         private void btn_初分配_Click(object sender, EventArgs e)
@@ -554,12 +554,11 @@ namespace Hydro.MapUI
         }
         public void btn_拓扑检查_Click(object sender, EventArgs e)
         {
-            MapViewer obj = this;
             Dictionary<string, IEnumerable<MapObject>> result = _Template.network.CheckValidate();
             if (result.Count > 0)
             {
-                ResultForm CCR = new ResultForm();
-                ListBox listBox1 = CCR.listBox1;
+                ResultForm resultForm = new ResultForm();
+                ListBox listBox1 = resultForm.listBox1;
                 listBox1.Items.AddRange(result.Keys.ToArray());
                 // The handler looks groups up by list index. That index matches the dictionary
                 // order only because the items were added from result.Keys in that same order.
@@ -592,10 +591,10 @@ namespace Hydro.MapUI
                             selectedObjs.Add(link);
                         }
                     }
-                    obj.SetMapInvalidate();
+                    SetMapInvalidate();
                 };
-                CCR.Text = "拓扑检查结果";
-                CCR.Show();
+                resultForm.Text = "拓扑检查结果";
+                resultForm.Show();
                 return;
             }
             System.Windows.Forms.MessageBox.Show("拓扑检查通过");

@@ -51,14 +51,12 @@ namespace Hydro.MapUI
                 mapOption0 = mapOption;
                
                 PointF mapStartPos = DragStartPos;
-                List<IBaseViewModel> selectedObject = new List<IBaseViewModel>();
                 //*********直接用起点终点的矩阵画个矩形。
                 Point location = new Point((int)Math.Min(mousePosition.X, mapStartPos.X), (int)Math.Min(mousePosition.Y, mapStartPos.Y));
                 Size size1 = new Size((int)Math.Abs(mapStartPos.X - mousePosition.X), (int)Math.Abs(mapStartPos.Y - mousePosition.Y));
-                Rectangle rect = new Rectangle(location, size1);
                 // The box centre is converted to world coordinates at elevation 0 and becomes the
                 // new map centre.
-                PointF center = MapPointToWorldPoint(new PointF(location.X + (int)(size1.Width / 2), location.Y + (int)(size1.Height / 2)), 0);
+                PointF center = MapPointToWorldPoint(new PointF(location.X + size1.Width / 2, location.Y + size1.Height / 2), 0);
                 MapCenter = center;
                 // The smaller ratio is used so the whole box fits. For example, with an 800x600 map
                 // and a 200x100 box, the ratios are 4 and 6, so zoom becomes 4. A click without a
@@ -85,9 +83,9 @@ namespace Hydro.MapUI
                 Size s1 = new Size((int)Math.Abs(mapStartPos.X - mousePosition.X), (int)Math.Abs(mapStartPos.Y - mousePosition.Y));
                 Rectangle rect1 = new Rectangle(p1, s1);
                 //*********node
-                for (int i11 = 0; i11 < _Nodes.Count; i11++)
+                for (int i = 0; i < _Nodes.Count; i++)
                 {
-                    var node0 = _Nodes[i11] as NodeViewModel;
+                    var node0 = _Nodes[i] as NodeViewModel;
                     PointF pp = WorldPointToMapPoint(node0);
                     if (rect1.Contains(pp.ToPoint()))
                     {
@@ -95,9 +93,9 @@ namespace Hydro.MapUI
                     }
                 }
                 //*********link
-                for (int i11 = 0; i11 < _Links.Count; i11++)
+                for (int i = 0; i < _Links.Count; i++)
                 {
-                    var link0 = _Links[i11] as LinkViewModel;
+                    var link0 = _Links[i] as LinkViewModel;
                     // A link is hit only by its Position at its Elev, not by its whole length.
                     if (rect1.Contains(WorldPointToMapPoint(link0.Position, link0.Elev).ToPoint()))
                     {
@@ -268,7 +266,6 @@ namespace Hydro.MapUI
                     //2.移动到这个位置
                     var pOld = (PointF3D)_undoOldValue;
                     var pNew = closestPoint.Position3D;
-                    var offset = _newTemplate.OffSet;
 
                     var dx = pNew.X - pOld.X;
                     var dy = pNew.Y - pOld.Y;
@@ -296,8 +293,6 @@ namespace Hydro.MapUI
                     // gathered during the drag, and that move is recorded for undo.
                     _isMovingObject = false;
                     //2.移动到这个位置
-                    var pOld = (PointF3D)_undoOldValue;
-                    var pNew = _OperaNode.Position3D;
                     var offset = _newTemplate.OffSet;
                     var dx = offset.X;
                     var dy = offset.Y;
@@ -320,12 +315,6 @@ namespace Hydro.MapUI
                 // A click without a drag ends the move mode without moving anything or recording a
                 // command.
                 _isMovingObject = false;
-                var pOld = (PointF3D)_undoOldValue;
-                var PNew = _OperaNode.Position3D;
-                var offset = _newTemplate.OffSet;
-                var dx = offset.X;
-                var dy = offset.Y;
-                var dz = offset.Z;
                 _OperaNode = null;
                 _NewNet.Clear();
             }
@@ -373,9 +362,9 @@ namespace Hydro.MapUI
                                 {
                                     // In PipeZ mode the vertical view is used: the screen Y gives
                                     // the elevation and X gives the position, with Y set to 0.
-                                    var OrortherP = ScreenToVMap(new PointF(e.X, e.Y));
-                                    elev = OrortherP.Y;
-                                    mousPoint = new PointF(OrortherP.X, 0);
+                                    var orthoPoint = ScreenToVMap(new PointF(e.X, e.Y));
+                                    elev = orthoPoint.Y;
+                                    mousPoint = new PointF(orthoPoint.X, 0);
                                     Set_junction1(e);
                                 }
                                 else
@@ -390,9 +379,9 @@ namespace Hydro.MapUI
                                 {
                                     // PipeZ keeps the end on the vertical line through the start
                                     // junction (direction 0,0,1), so only the elevation changes.
-                                    var OrortherP = GetZZWorldPoint(_select_junction1.Position3D, _MousePosition, new Vector3(0, 0, 1));
-                                    mousPoint = new PointF(OrortherP.X, OrortherP.Y);
-                                    var objs = AddLink(new PointF(e.X, e.Y), isDoubleClick, mousPoint, OrortherP.Z);
+                                    var orthoPoint = GetZZWorldPoint(_select_junction1.Position3D, _MousePosition, new Vector3(0, 0, 1));
+                                    mousPoint = new PointF(orthoPoint.X, orthoPoint.Y);
+                                    var objs = AddLink(new PointF(e.X, e.Y), isDoubleClick, mousPoint, orthoPoint.Z);
                                     //*********命令
                                     if (objs.Count > 0) MapObjectExtensions.AddCommand(_Network, "Add", null, objs);
                                 }
@@ -402,9 +391,9 @@ namespace Hydro.MapUI
                                     {
                                         // In ortho mode the end is constrained in the horizontal
                                         // plane (mask 1,1,0) relative to the start junction.
-                                        var OrortherP = GetZZWorldPoint(_select_junction1.Position3D, _MousePosition, new Vector3(1, 1, 0));
-                                        mousPoint = new PointF(OrortherP.X, OrortherP.Y);
-                                        var objs = AddLink(new PointF(e.X, e.Y), isDoubleClick, mousPoint, OrortherP.Z);
+                                        var orthoPoint = GetZZWorldPoint(_select_junction1.Position3D, _MousePosition, new Vector3(1, 1, 0));
+                                        mousPoint = new PointF(orthoPoint.X, orthoPoint.Y);
+                                        var objs = AddLink(new PointF(e.X, e.Y), isDoubleClick, mousPoint, orthoPoint.Z);
 
                                         //*********命令
                                         if (objs.Count > 0) MapObjectExtensions.AddCommand(_Network, "Add", null, objs);
@@ -478,9 +467,9 @@ namespace Hydro.MapUI
                     RectangleF rect = new RectangleF(location, size1);
                     List<IBaseViewModel> objs = new List<IBaseViewModel>();
                     //*********node
-                    for (int i11 = 0; i11 < _Nodes.Count; i11++)
+                    for (int i = 0; i < _Nodes.Count; i++)
                     {
-                        var node0 = _Nodes[i11] as NodeViewModel;
+                        var node0 = _Nodes[i] as NodeViewModel;
                         if (!node0.Visible)
                         {
                             continue;
@@ -492,9 +481,9 @@ namespace Hydro.MapUI
                         }
                     }
                     //*********link
-                    for (int i11 = 0; i11 < _Links.Count; i11++)
+                    for (int i = 0; i < _Links.Count; i++)
                     {
-                        var link0 = _Links[i11] as LinkViewModel;
+                        var link0 = _Links[i] as LinkViewModel;
                         if (!link0.Visible)
                         {
                             continue;
@@ -525,9 +514,9 @@ namespace Hydro.MapUI
                     SizeF size1 = new SizeF(Math.Abs(mapStartPos.X - mousePosition.X), Math.Abs(mapStartPos.Y - mousePosition.Y));
                     RectangleF rect = new RectangleF(location, size1);
                     //*********node
-                    for (int i11 = 0; i11 < _Nodes.Count; i11++)
+                    for (int i = 0; i < _Nodes.Count; i++)
                     {
-                        var node0 = _Nodes[i11] as NodeViewModel;
+                        var node0 = _Nodes[i] as NodeViewModel;
                         if (!node0.Visible)
                         {
                             continue;
@@ -548,9 +537,9 @@ namespace Hydro.MapUI
                         }
                     }
                     //*********link
-                    for (int i11 = 0; i11 < _Links.Count; i11++)
+                    for (int i = 0; i < _Links.Count; i++)
                     {
-                        var link0 = _Links[i11] as LinkViewModel;
+                        var link0 = _Links[i] as LinkViewModel;
                         if (!link0.Visible)
                         {
                             continue;
@@ -589,9 +578,9 @@ namespace Hydro.MapUI
                     selectedObjs.ForEach(obj => obj.Selected = false);
                     selectedObjs.Clear();
                     //*********node
-                    for (int i11 = 0; i11 < _Nodes.Count; i11++)
+                    for (int i = 0; i < _Nodes.Count; i++)
                     {
-                        var node0 = _Nodes[i11] as NodeViewModel;
+                        var node0 = _Nodes[i] as NodeViewModel;
                         if (!node0.Visible)
                         {
                             continue;
@@ -604,9 +593,9 @@ namespace Hydro.MapUI
                         }
                     }
                     //*********link
-                    for (int i11 = 0; i11 < _Links.Count; i11++)
+                    for (int i = 0; i < _Links.Count; i++)
                     {
-                        var link0 = _Links[i11] as LinkViewModel;
+                        var link0 = _Links[i] as LinkViewModel;
                         if (!link0.Visible)
                         {
                             continue;
@@ -631,7 +620,6 @@ namespace Hydro.MapUI
 
                     PointF p = new PointF(e.X, e.Y);
                     IBaseViewModel obj = GetObj_by_ScreenPoint(p, 15);
-                    bool isNode = obj is NodeViewModel;
 
                     if (obj != null)
                     {
@@ -663,7 +651,6 @@ namespace Hydro.MapUI
 
                     PointF p = new PointF(e.X, e.Y);
                     IBaseViewModel obj = GetObj_by_ScreenPoint(p, 15);
-                    bool isNode = obj is NodeViewModel;
 
                     if (obj != null)
                     {

@@ -342,7 +342,7 @@ namespace Hydro.MapUI
         {
             foreach (LinkViewModel pipe in node.ViewLinks)
             {
-                NodeViewModel otherNode = null;
+                NodeViewModel otherNode;
                 if (pipe.StartNode == node) { otherNode = pipe.EndNode; }
                 else { otherNode = pipe.StartNode; }
                 if (otherNode.Elev != 0)
