@@ -90,8 +90,8 @@ namespace Hydro.MapUI
 
                     var state = bufferG.Save();
                     // Undoing the zoom scale lets the label be measured and placed in device
-                    // units. The centre is multiplied by Zoom at line 87 to match. Restore at line
-                    // 92 must follow, or every later shape would draw unscaled.
+                    // units. The centre is multiplied by Zoom below to match. The Restore after
+                    // DrawString must follow, or every later shape would draw unscaled.
                     bufferG.ScaleTransform(1 / Zoom.X, 1 / Zoom.Y);
                     // The font size grows with zoom, so area names scale with the map rather than
                     // staying a fixed pixel size.
@@ -356,7 +356,7 @@ namespace Hydro.MapUI
                     }
                     // The base symbol box is 10 radius square, centred on the node. The special
                     // symbols below size themselves from it.
-                    RectangleF rectangle = new RectangleF((float)(Point.X - 5 * radius), (float)(Point.Y - 5 * radius), 10 * radius, 10 * radius);
+                    RectangleF rectangle = new RectangleF(Point.X - 5 * radius, Point.Y - 5 * radius, 10 * radius, 10 * radius);
                     var minDiam = 0f;
                     // Same zoom-floor lookup as for links, keyed on the node's MaxDiameter. The
                     // node's hash key is already added above, so a node hidden here still blocks
@@ -398,7 +398,7 @@ namespace Hydro.MapUI
                         // Tanks and reservoirs are drawn at twice the junction size, with their
                         // box recomputed.
                         radius *= 2;
-                        rectangle = new RectangleF((float)(Point.X - 5 * radius), (float)(Point.Y - 5 * radius), 10 * radius, 10 * radius);
+                        rectangle = new RectangleF(Point.X - 5 * radius, Point.Y - 5 * radius, 10 * radius, 10 * radius);
                         var rectangle1 = new RectangleF(rectangle.X, rectangle.Y + 5 * radius, 10 * radius, 5 * radius);
                         var rectangle2 = new RectangleF(rectangle.X + 2 * radius, rectangle.Y, 6 * radius, 5 * radius);
                         bufferG.FillRectangle(item.Selected ? junction_Pen : distriBrush, rectangle1);
@@ -407,7 +407,7 @@ namespace Hydro.MapUI
                     else if (item is ReservoirViewModel)
                     {
                         radius *= 2;
-                        rectangle = new RectangleF((float)(Point.X - 5 * radius), (float)(Point.Y - 5 * radius), 10 * radius, 10 * radius);
+                        rectangle = new RectangleF(Point.X - 5 * radius, Point.Y - 5 * radius, 10 * radius, 10 * radius);
                         var rectangle1 = new RectangleF(rectangle.X, rectangle.Y + 2 * radius, rectangle.Width, 6 * radius);
                         var rectangle2 = new RectangleF(rectangle.X, rectangle.Y + 8 * radius, 1 * radius, 2 * radius);
                         var rectangle3 = new RectangleF(rectangle.X + 9 * radius, rectangle.Y + 8 * radius, 1 * radius, 2 * radius);
@@ -427,7 +427,7 @@ namespace Hydro.MapUI
                     }
                     else
                     {
-                        rectangle = new RectangleF((float)(Point.X - 3 * radius), (float)(Point.Y - 3 * radius), 6 * radius, 6 * radius);
+                        rectangle = new RectangleF(Point.X - 3 * radius, Point.Y - 3 * radius, 6 * radius, 6 * radius);
                         // Plain junctions appear only when selected or when junction display is
                         // on.
                         if (item.Selected || _ShowJunction) bufferG.FillEllipse(item.Selected ? junction_Pen : distriBrush, rectangle);
@@ -465,7 +465,7 @@ namespace Hydro.MapUI
                         distriBrush = pen.Brush;
                         junction_Pen = 活动Pen.Brush;
                     }
-                    RectangleF rectangle = new RectangleF((float)(Point.X - 5 * radius), (float)(Point.Y - 5 * radius), 10 * radius, 10 * radius);
+                    RectangleF rectangle = new RectangleF(Point.X - 5 * radius, Point.Y - 5 * radius, 10 * radius, 10 * radius);
                     var minDiam = 0f;
                     for (int i = 0; i < 大小差距.Count; i++)
                     {
@@ -476,9 +476,9 @@ namespace Hydro.MapUI
                             break;
                         }
                     }
-                    PointF pointL = new PointF((float)(Point.X - 4 * radius), ((float)(Point.Y - 2 * radius))),
-                            pointR = new PointF((float)(Point.X + 4 * radius), ((float)(Point.Y - 2 * radius))),
-                            pointB = new PointF((float)Point.X, (float)(Point.Y - 4 * radius));
+                    PointF pointL = new PointF(Point.X - 4 * radius, Point.Y - 2 * radius),
+                            pointR = new PointF(Point.X + 4 * radius, Point.Y - 2 * radius),
+                            pointB = new PointF(Point.X, Point.Y - 4 * radius);
                     bufferG.DrawPolygon(最低压力Node.Selected ? 活动Pen : pen, new[] { pointL, pointR, pointB });
                     var itemRectangle = new RectangleF(rectangle.X - 4 * radius, rectangle.Y - 4 * radius, rectangle.Width + 8 * radius, rectangle.Height + 8 * radius);
                     bufferG.FillEllipse(solidBrushWhite, itemRectangle);
@@ -546,8 +546,8 @@ namespace Hydro.MapUI
                 {
                     label_center.Text = string.Format("S:{0}:{1} E:{2}:{3}", DragStartPos.X, DragStartPos.Y, mousePosition.X, mousePosition.Y);
                     PointF position = DragStartPos;
-                    var moveTarget = new PointF((float)Math.Min(mousePosition.X, position.X), (float)Math.Min(mousePosition.Y, position.Y));
-                    var sizeTarget = new SizeF((float)Math.Abs(position.X - mousePosition.X), (float)Math.Abs(position.Y - mousePosition.Y));
+                    var moveTarget = new PointF(Math.Min(mousePosition.X, position.X), Math.Min(mousePosition.Y, position.Y));
+                    var sizeTarget = new SizeF(Math.Abs(position.X - mousePosition.X), Math.Abs(position.Y - mousePosition.Y));
                     // A zero width or height is raised to 0.01, so a straight-line drag still
                     // shows an outline.
                     if (sizeTarget.Width == 0) sizeTarget.Width = 0.01f;
@@ -617,8 +617,8 @@ namespace Hydro.MapUI
             if (_isSettingBackGroundPictur)
             {
                 PointF position = DragStartPos;
-                var moveTarget = new PointF((float)Math.Min(mousePosition.X, position.X), (float)Math.Min(mousePosition.Y, position.Y));
-                var sizeTarget = new SizeF((float)Math.Abs(position.X - mousePosition.X), (float)Math.Abs(position.Y - mousePosition.Y));
+                var moveTarget = new PointF(Math.Min(mousePosition.X, position.X), Math.Min(mousePosition.Y, position.Y));
+                var sizeTarget = new SizeF(Math.Abs(position.X - mousePosition.X), Math.Abs(position.Y - mousePosition.Y));
                 RectangleF rect = new RectangleF(moveTarget, sizeTarget);
                 using (Pen penR2 = new Pen(Color.Black, 1 * areaMultiply))
                 {
