@@ -134,7 +134,6 @@ namespace Hydro.MapUI
                 // List box positions match floors one to one, because UpdateColourItemList
                 // rebuilds the box from floors in order.
                 int selectedIndex = FloorsListBox.SelectedIndex;
-                var selectedFloor = floors[selectedIndex];
 
                 // 撤销操作，必须在删除前进行
                 Record();
@@ -315,8 +314,6 @@ namespace Hydro.MapUI
             int index = FloorsListBox.SelectedIndex;
             if (index != -1 && index < floors.Count)
             {
-                ColourItem floor = floors[index];
-
                 模板管理 selector = new 模板管理(true);
                 if (selector.ShowDialog() == DialogResult.OK)
                 {
@@ -535,9 +532,6 @@ namespace Hydro.MapUI
         {
             if (CurrenColour == null)
                 return;
-            double min = 0;
-            double max = 0;
-
             // Element 0 is the minimum and element 1 the maximum. Only the text boxes are filled;
             // items are made when Generate is pressed.
             var minMax = Template.network.getMinMax(CurrenColour.Type);

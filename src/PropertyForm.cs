@@ -122,10 +122,10 @@ namespace Hydro.MapUI
                     _selectedType = MapViewEnum.MapObjectType.Pump;
                     propertyGrid.SelectedObjects = new[] { pump };
                 }
-                else if (_selectedObject is NozzleViewModel level)
+                else if (_selectedObject is NozzleViewModel nozzle)
                 {
                     _selectedType = MapViewEnum.MapObjectType.Nozzle;
-                    propertyGrid.SelectedObjects = new[] { level };
+                    propertyGrid.SelectedObjects = new[] { nozzle };
                 }
                 else
                 {
@@ -303,7 +303,7 @@ namespace Hydro.MapUI
 
         private void label_filter_Click(object sender, EventArgs e)
         {
-            var sender_ = (DevExpress.XtraEditors.LabelControl)(sender);
+            var label = (DevExpress.XtraEditors.LabelControl)(sender);
             TagList tags = new TagList();
             // Gathers tags from the selection when the list shows only selected objects, and from
             // the whole network otherwise.
@@ -326,13 +326,13 @@ namespace Hydro.MapUI
                 GlobalObject.ApplyFilter = selectionSet.FilterTags.Count > 0 || selectionSet.rules.Count > 0;
                 if (GlobalObject.ApplyFilter)
                 {
-                    sender_.BackColor = System.Drawing.Color.Blue;
-                    sender_.Text = "⏬";
+                    label.BackColor = System.Drawing.Color.Blue;
+                    label.Text = "⏬";
                 }
                 else
                 {
-                    sender_.BackColor = System.Drawing.Color.Green;
-                    sender_.Text = "🔽";
+                    label.BackColor = System.Drawing.Color.Green;
+                    label.Text = "🔽";
                 }
                 RefreshListBox();
             }
@@ -376,7 +376,6 @@ namespace Hydro.MapUI
         {
             get
             {
-                List<string> t = new List<string>();
                 List<IBaseViewModel> allObj;
                 // The whole network is used only when the list is not limited to the selection and
                 // a network has been set. In every other case the selection is used.
@@ -420,8 +419,7 @@ namespace Hydro.MapUI
                     }
                 }
                 CurrentSelectedObjects = objs;
-                t = objs.Select(o => o.ID).ToList();
-                return t;
+                return objs.Select(o => o.ID).ToList();
             }
         }
 
