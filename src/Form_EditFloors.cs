@@ -8,7 +8,6 @@ namespace Hydro.MapUI
     /// <summary>楼层管理：增删楼层区域，编辑名称与标高范围</summary>
     public class Form_EditFloors : Form
     {
-        List<TRegion> regions;
         public ListBox listBox = new ListBox { Left = 10, Top = 10, Width = 200, Height = 220 };
         public TextBox tb_Name = new TextBox { Left = 280, Top = 10, Width = 120 };
         public TextBox tb_Min = new TextBox { Left = 280, Top = 40, Width = 120 };
@@ -19,7 +18,6 @@ namespace Hydro.MapUI
 
         public Form_EditFloors(List<TRegion> regions)
         {
-            this.regions = regions;
             Text = "楼层管理";
             Width = 430;
             Height = 280;

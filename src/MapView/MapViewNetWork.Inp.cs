@@ -43,7 +43,7 @@ namespace Hydro.MapView
                 switch (section)
                 {
                     case "JUNCTIONS":
-                        NodeViewModel j = type == "Meter" ? new MeterViewModel() : type == "Nozzle" ? new NozzleViewModel() : (NodeViewModel)new JunctionViewModel();
+                        NodeViewModel j = type == "Meter" ? new MeterViewModel() : type == "Nozzle" ? new NozzleViewModel() : new JunctionViewModel();
                         j.ID = t[0];
                         j.Elev = F(t[1]);
                         if (t.Length > 2) j.Demand = F(t[2]);
@@ -60,7 +60,7 @@ namespace Hydro.MapView
                     case "PIPES":
                         LinkViewModel p = type == "Repeater"
                             ? new RepeaterViewModel { RepeatTimes = int.Parse(meta["RepeatTimes"]), TemplateID = meta.TryGetValue("TemplateID", out string tid) ? tid : null }
-                            : (LinkViewModel)new PipeViewModel();
+                            : new PipeViewModel();
                         p.ID = t[0]; p.Node1 = t[1]; p.Node2 = t[2];
                         p.Length = F(t[3]); p.Diameter = F(t[4]); p.Roughness = F(t[5]);
                         if (t.Length > 6) p.MinorLoss = F(t[6]);
@@ -84,7 +84,7 @@ namespace Hydro.MapView
                         if (cn != null) { cn.X = F(t[1]); cn.Y = F(t[2]); }
                         break;
                     case "TAGS":
-                        IBaseViewModel o = t[0].ToUpperInvariant() == "NODE" ? (IBaseViewModel)Nodes.Find(n => n.ID == t[1]) : Links.Find(l => l.ID == t[1]);
+                        IBaseViewModel o = t[0].ToUpperInvariant() == "NODE" ? Nodes.Find(n => n.ID == t[1]) : Links.Find(l => l.ID == t[1]);
                         if (o != null && t.Length > 2) o.Tags.Add(t[2]);
                         break;
                 }
