@@ -731,17 +731,15 @@ namespace Hydro.MapUI
         /// </summary>
         public bool isVisible(List<PointF> list_MapPos)
         {
-            bool isvi = false;
             foreach (var MapPos in list_MapPos)
             {
                 if (MapPos.X < PMin_Show.X || MapPos.X > PMax_Show.X || MapPos.Y < PMin_Show.Y || MapPos.Y > PMax_Show.Y) { }
                 else
                 {
-                    isvi = true;
                     return true;
                 }
             }
-            return isvi;
+            return false;
         }
         /// <summary>
         /// 设置节点颜色
